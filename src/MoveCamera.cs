@@ -1,0 +1,117 @@
+using UnityEngine;
+
+public class MoveCamera : MonoBehaviour 
+{
+    //---------------------------------------------
+    private const float x_left=15.61681f;  
+    private const float y_up=39.65347f;
+    private const float x_right= 48.35313f;
+    private const float y_down=8.02067f; 
+
+    //---------------------------------------------
+    private Transform myTransform;
+    // размер шага перемещения камеры
+    private float Velosity = 0.000005f;
+
+    //---------------------------------------------
+    // позиция камеры
+    public Vector3 positionCamera;
+    // позиция мыши 
+    public Vector3 mousePos;
+
+    //---------------------------------------------
+    public int Counter; // счетчик, увеличивается на 1 каждый FixedUpdate
+    /// <summary>
+    /// Counts blocks of 60 physics steps. The real time depends on Time.fixedDeltaTime: at 0.02 s,
+    /// one block is 1.2 s.
+    /// </summary>
+    public int FrameCount; // счетчик, увеличивается на 1 каждые 60 FixedUpdate (60FPS при среднем значении)
+    public bool firstTap;
+
+    //---------------------------------------------
+    void Awake() 
+    {
+        myTransform = transform;
+    }
+
+    //---------------------------------------------
+    // Use this for initialization
+    void Start () 
+    {
+        Counter = 0;
+        FrameCount = 0;
+
+        firstTap = true;
+    }
+
+    //---------------------------------------------
+    void FixedUpdate () 
+    {
+        Counter++;
+        if(Counter == 60)
+        {           
+            Counter = 0;
+            FrameCount++;       
+        }           
+         
+        // если нажали кнопку мыши
+        if (Input.GetMouseButton(0))
+        {         
+            // получаем позицию мыши
+            Vector3 screenpos = Input.mousePosition;
+            screenpos = new Vector3(screenpos.x, screenpos.y, screenpos.z);
+
+            // если это не первое нажатие
+            if (firstTap == false)
+            {
+                // разность между позицией мыши и позицией нажатия
+                Vector3 difference = screenpos - mousePos;
+                
+                // Вычисляем величину смещения
+                float distance = Vector3.Distance(screenpos, mousePos);
+                float dx = 0; float dy = 0;
+                // Avoids dividing by zero when the mouse has not moved since the last step.
+                if (distance != 0)
+                {
+                    // Dividing by the distance gives a unit direction, so each step moves exactly
+                    // 0.000005 units whatever the drag speed. For a difference of (30,40):
+                    // distance 50, dx 0.000003, dy 0.000004. The camera z is reset to 0.
+                    dx = (difference.x * Velosity) / distance;
+                    dy = (difference.y * Velosity) / distance;
+                }
+                else
+                {
+                    dx = dy = 0;
+                }
+
+                // Перемещаем камеру
+                myTransform.position = new Vector3(transform.position.x + dx, transform.position.y + dy, 0);
+            }
+            else
+            {
+                // The first held step only records the position, so a stale mousePos cannot cause
+                // a jump.
+                firstTap = false;
+            }
+            mousePos = screenpos;
+        }
+
+        // если нажали кнопку мыши первый раз
+        if (Input.GetMouseButtonDown(0))
+        {
+            firstTap = false;
+        }
+
+        // если оторвали кнопку мыши
+        if (Input.GetMouseButtonUp(0))
+        {
+            // Releasing the button makes the next press start from fresh.
+            firstTap = true;
+        }
+    }
+
+    //---------------------------------------------
+    void Update()
+    {
+    }
+}

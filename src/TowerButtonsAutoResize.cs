@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class TowerButtonsAutoResize : MonoBehaviour {
+
+    private Transform myTransform;
+
+	void Start () 
+    {
+        myTransform = this.transform;
+
+        // This runs once in Start, so x does not follow later camera changes. height here is the
+        // visible width.
+        float width = 2f * Camera.main.orthographicSize;            // Camera SIZE
+        float height = width * Camera.main.aspect;                  // Camera SIZE
+        float x = height / 30 * -13.5f;
+
+        myTransform.localPosition = new Vector3(x, myTransform.localPosition.y, 0);
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIController : MonoBehaviour
+{
+  private void Awake()
+  {
+
+  }
+
+  private void OnDestroy()
+  {
+
+  }
+
+  private void OnEnemyHit()
+  {
+
+  }
+}

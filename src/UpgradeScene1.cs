@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UpgradeScene1 : MonoBehaviour {
+
+    
+}
