@@ -363,7 +363,7 @@ public class Weapon : MonoBehaviour,IUnitBase
                     if (explosionEffectPrefab != null)
                     {
                         GameObject explosionItem = Instantiate(explosionEffectPrefab, WeaponTransform.position, Quaternion.identity) as GameObject;
-                        Destroy(explosionItem, EngineDefine.GetMaxTimeExplosion(WeaponType));
+                        Destroy(explosionItem, EngineDefine.Define.GetMaxTimeExplosion(WeaponType));
                     }
                     break;
 
