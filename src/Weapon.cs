@@ -499,6 +499,7 @@ public class Weapon : MonoBehaviour,IUnitBase
     /// </summary>
     public void AreaDamageEnemies(Vector2 location, float radius, float damage)
     {
+        SendMessageDetonatorMine(location); // взрыв подрывает мины рядом
         UnitEnemy targetEnemyItem;
         int TargetListGroundCount = engineLevel.TargetListGround.Count;
         for (int i = 0; i < TargetListGroundCount;i++)

@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using StbImageSharp;
+
+// A script dropped on an empty object and Play pressed: one object carrying the component,
+// its unset component fields filled with child objects, its Texture2D fields read from a PNG.
+public static class ComponentScene
+{
+	public static GameObject Root;
+
+	public static Type Find(string className)
+	{
+		return typeof(IGameManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == className && !t.IsAbstract && typeof(MonoBehaviour).IsAssignableFrom(t));
+	}
+
+	public static GameObject Build(string className, string texturePath)
+	{
+		Type type = Find(className);
+		if (type == null) return null;
+		Root = new GameObject(className);
+		Root.SetActive(false); // fields are set before Awake, as the scene file would hold them
+		Component c = Root.AddComponent(type);
+		foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+		{
+			if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+			if (f.GetValue(c) as UnityEngine.Object != null) continue;
+			if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+			{
+				GameObject child = new GameObject(f.Name);
+				child.transform.SetParent(Root.transform);
+				f.SetValue(c, f.FieldType == typeof(Transform) ? child.transform : child.AddComponent(f.FieldType));
+			}
+			else if (f.FieldType == typeof(Texture2D) && texturePath != null)
+				f.SetValue(c, LoadTexture(texturePath));
+		}
+		Root.SetActive(true);
+		return Root;
+	}
+
+	public static Texture2D LoadTexture(string path)
+	{
+		ImageResult img = ImageResult.FromMemory(File.ReadAllBytes(path), ColorComponents.RedGreenBlueAlpha);
+		int w = img.Width, h = img.Height;
+		Color[] pixels = new Color[w * h];
+		for (int y = 0; y < h; y++) // GetPixels starts from the bottom row, the PNG from the top
+			for (int x = 0; x < w; x++)
+			{
+				int i = ((h - 1 - y) * w + x) * 4;
+				pixels[y * w + x] = new Color(img.Data[i] / 255f, img.Data[i + 1] / 255f, img.Data[i + 2] / 255f, img.Data[i + 3] / 255f);
+			}
+		Texture2D tex = new Texture2D(w, h);
+		tex.name = Path.GetFileNameWithoutExtension(path);
+		tex.SetPixels(pixels);
+		tex.Apply();
+		return tex;
+	}
+}
