@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using UnityEngine;
 using StbImageSharp;
@@ -20,7 +21,7 @@ public static class ComponentScene
 	{
 		Type type = Find(className);
 		if (type == null) return null;
-		Root = new GameObject(className);
+		Root = typeof(UnityEngine.EventSystems.IEventSystemHandler).IsAssignableFrom(type) ? new GameObject(className, typeof(RectTransform)) : new GameObject(className); // a UI script sits on a UI object
 		Root.SetActive(false); // fields are set before Awake, as the scene file would hold them
 		Component c = Root.AddComponent(type);
 		foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
@@ -35,10 +36,18 @@ public static class ComponentScene
 			}
 			else if (f.FieldType == typeof(Texture2D) && texturePath != null)
 				f.SetValue(c, LoadTexture(texturePath));
+			else if (f.IsPublic && f.GetValue(c) == null && typeof(Delegate).IsAssignableFrom(f.FieldType) && f.FieldType.GetMethod("Invoke").ReturnType == typeof(void))
+			{ // a hook other code would set: its calls are printed
+				ParameterExpression[] ps = f.FieldType.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
+				Expression args = Expression.NewArrayInit(typeof(object), ps.Select(p => Expression.Convert(p, typeof(object))));
+				f.SetValue(c, Expression.Lambda(f.FieldType, Expression.Call(typeof(ComponentScene).GetMethod("Report"), Expression.Constant(className + "." + f.Name), args), ps).Compile());
+			}
 		}
 		Root.SetActive(true);
 		return Root;
 	}
+
+	public static void Report(string hook, object[] args) { Console.WriteLine("[Event] " + hook + "(" + string.Join(", ", args) + ")"); }
 
 	public static Texture2D LoadTexture(string path)
 	{

@@ -21,6 +21,8 @@ public static class Level01Scene
         Explosions();
         Paths();
         Towers();
+        StrikeScenePart.Build(canvas);
+        WidgetsScenePart.Build(canvas, engineLevel.cameraEffectSnake.transform);
         ManagersObject();
         foreach (GameObject go in objects)
             go.SetActive(true);
@@ -119,7 +121,7 @@ public static class Level01Scene
 
     static int enemyNumber;
 
-    // Enemies of a group wait 2 s one after another at the start of their path
+    // Enemies of a group wait 3 s one after another at the start of their path
     static void Enemies(PathLevel path, EnemyGroup group, int count)
     {
         for (int i = 0; i < count; i++)
@@ -131,19 +133,19 @@ public static class Level01Scene
             go.AddComponent<UnitEnemyMove>().pathManager = pathManager;
             UnitEnemy enemy = go.AddComponent<UnitEnemy>();
             enemy.enemyGroup = group;
-            enemy.StartDelay = 2f * i;
+            enemy.StartDelay = 3f * i;
         }
     }
 
     static void Paths()
     {
         enemyNumber = 0;
-        Enemies(Path("PathGround", PATH_TYPE.GROUND, "-10,-3;-8,-3;-4,-2;0,-3;4,-2;8,-3;10,-3"), Group("EnemyGroupGround", "Jeep"), 3);
+        Enemies(Path("PathGround", PATH_TYPE.GROUND, "-10,-3;-8,-3;-4,-2;0,-3;4,-2;8,-3;10,-3"), Group("EnemyGroupGround", "Tank"), 3);
         Enemies(Path("PathSea", PATH_TYPE.SEA, "-10,3;-8,3;-4,2.5;0,3.5;4,2.5;8,3;10,3"), Group("EnemyGroupSea", "Boat"), 3);
     }
 
     // A shell prefab: model, shadow, smoke and flame, launch and explosion sounds
-    static T Shell<T>(string name, WEAPON_TYPE type) where T : Weapon
+    public static T Shell<T>(string name, WEAPON_TYPE type) where T : Weapon
     {
         GameObject prefab = Host.NewPrefab(name);
         T w = prefab.AddComponent<T>();
@@ -178,14 +180,14 @@ public static class Level01Scene
         GameObject trackParticle = Host.NewPrefab("trackParticle");
         trackParticle.AddComponent<ParticleSystem>().startLifetime = 0.5f;
         missile.ModelObject.AddComponent<track>().trackParticle = trackParticle;
-        Tower towerMissile = MakeTower("TowerMissile", new Vector3(-4, 0, 0), missile.gameObject);
+        Tower towerMissile = MakeTower("TowerMissile", new Vector3(-3, 0, 0), missile.gameObject);
         towerMissile.FireRadius = 5f;
         towerMissile.FireReload = 1f;
         towerMissile.Power = 20f;
         towerMissile.WeaponVelosity = 8f;
 
         WMortal mortal = Shell<WMortal>("Mortal", WEAPON_TYPE.MORTAL);
-        Tower towerMortal = MakeTower("TowerMortal", new Vector3(2, 0, 0), mortal.gameObject);
+        Tower towerMortal = MakeTower("TowerMortal", new Vector3(-1, 0, 0), mortal.gameObject);
         towerMortal.FireRadius = 5f;
         towerMortal.FireReload = 2f;
         towerMortal.Power = 30f;

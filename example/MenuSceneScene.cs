@@ -38,7 +38,7 @@ public static class MenuSceneScene
         m.btnLeaderboard = b.gameObject.AddComponent<ButtonData>();
         m.btnLeaderboard.btn = b;
         m.btnLeaderboard.Label1 = m.label_Leaderboard = Label("label_Leaderboard", b);
-        m.btnLeaderboard.Label1ColorDisable = Color.gray;
+        m.btnLeaderboard.Label1ColorDisable = new Color(0.5f, 0.5f, 0.5f);
 
         // Options
         m.label_Sound = Label("label_Sound", m.SliderSound = Sld("SliderSound", opt, m.ButtonSoundVolume));

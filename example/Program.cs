@@ -66,7 +66,10 @@ public static class Program
 
 	static void Run(string[] w)
 	{
-		GameObject go = w[0] == "wait" || w[0] == "key" || w[0] == "show" ? null : Find(w[1]);
+		int n = Array.IndexOf(new[] { "show", "wait", "key", "click", "slide", "call", "press", "release", "drop" }, w[0]);
+		if (n < 0) throw new Exception("unknown command");
+		if (w.Length < new[] { 1, 2, 2, 2, 3, 3, 4, 4, 4 }[n]) throw new Exception("missing argument");
+		GameObject go = n < 3 ? null : Find(w[1]);
 		switch (w[0])
 		{
 			case "wait": Host.Wait(F(w[1])); break;
@@ -78,8 +81,7 @@ public static class Program
 				Host.KeyDown(k); Host.Frame(); Host.KeyUp(k); break;
 			case "press": case "release": case "drop": Pointer(go, w[0], new Vector2(F(w[2]), F(w[3]))); break;
 			case "call": Call(go, w[2], w.Length > 3 ? w[3] : null); break;
-			case "show": Show(); break;
-			default: throw new Exception("unknown command");
+			default: Show(); break;
 		}
 	}
 
@@ -89,11 +91,21 @@ public static class Program
 		return new Vector2(p.x, p.y);
 	}
 
+	static Vector2 pressed;
+
+	// A release past Unity's drag threshold (10 px) from the press drags there first, if something drags
+	static bool Drags(GameObject go, Vector2 pos)
+	{
+		for (Transform t = go.transform; t != null && Vector2.Distance(pos, pressed) > 10; t = t.parent)
+			if (t.GetComponent<IDragHandler>() != null) return true;
+		return false;
+	}
+
 	static void Pointer(GameObject go, string kind, Vector2 pos)
 	{
 		Input.mousePosition = new Vector3(pos.x, pos.y, 0);
-		if (kind == "press") { Host.MouseButton(0, true); PointerInput.Press(go, pos); }
-		else if (kind == "release") { Host.MouseButton(0, false); PointerInput.Release(go, pos); }
+		if (kind == "press") { pressed = pos; Host.MouseButton(0, true); PointerInput.Press(go, pos); }
+		else if (kind == "release") { if (Drags(go, pos)) PointerInput.Drag(go, pressed, pos); Host.MouseButton(0, false); PointerInput.Release(go, pos); }
 		else { Host.MouseButton(0, false); PointerInput.Drop(go, pos); }
 	}
 
@@ -133,6 +145,7 @@ public static class Program
 			else if (tg != null) Console.WriteLine(o.name + ": " + (tg.isOn ? "on" : "off"));
 			else if (sl != null) Console.WriteLine(o.name + ": " + sl.value.ToString("F2", Inv));
 			else if (enemy != null) Console.WriteLine(o.name + ": health " + Convert.ToSingle(Member(enemy, "HealthCurrent")).ToString("0.0##", Inv));
+			else if (o.transform.parent != null && o.transform.parent.GetComponent<Camera>() != null) Console.WriteLine(o.name + ": at " + o.transform.localPosition); // HUD on the camera
 			if (o == ComponentScene.Root) // a lone component: its inspector numbers
 				foreach (MonoBehaviour mb in o.GetComponents<MonoBehaviour>())
 				{

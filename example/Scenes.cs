@@ -10,6 +10,8 @@ public static class Scenes
 		Host.RegisterScene("LanguageScene", LanguageSceneScene.Build);
 		Host.RegisterScene(Prefabs.DataManager().GetComponent<DataManager>().LoadGameSceneName, LoadSceneScene.Build);
 		Host.RegisterScene("UnityAdsShow", UnityAdsShowScene.Build);
+		Host.RegisterScene("Level 01", Level01Scene.Build);
+		Host.RegisterScene("HorizontalScrollSnap", HorizontalScrollSnapScene.Build);
 		// Scenes the code names that have no script here: registered empty.
 		foreach (string name in new[] { "SplashScene", "LevelScene", "RateScene" })
 			Host.RegisterScene(name, () => { });

@@ -24,7 +24,7 @@ public class DataManager : MonoBehaviour
     // Свои источники звука: музыка меню и звуки интерфейса
     public AudioSource AudioSourceMusic;
     public AudioSource AudioSourceSound;
-    public float FadeTime = 0.5f;
+    const float FadeTime = 0.5f; // секунды перехода
 
     public UserData UserData = new UserData();
     public UserDataLevels UserDataLevels = new UserDataLevels();

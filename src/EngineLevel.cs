@@ -51,6 +51,12 @@ public class EngineLevel : MonoBehaviour, IGameManager
 
     int orderFlame, orderSmoke;
 
+    // Кэш статичен и переживает прошлую сцену: до Startup уровень не работает
+    void Awake()
+    {
+        Managers.isGameWork_cached = false;
+    }
+
     public void Startup()
     {
         status = ManagerStatus.Initializing;

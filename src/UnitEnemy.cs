@@ -42,15 +42,26 @@ public class UnitEnemy : MonoBehaviour
     void Update()
     {
         VirtualPosition = transform.position;
+        // Убитый уходит из списков здесь, а не посреди обхода списка оружием
+        if (status == UnitStatus.Finish)
+        {
+            Remove();
+            return;
+        }
         if (status == UnitStatus.Initializing)
         {
             // Стоит в начале пути, пока уровень не запущен и не вышла задержка
             move.delayFactorCurrent = 0;
             if (!Managers.isGameWork_cached)
                 return;
+            if (targetList == null)
+                Init();
             StartDelay -= Time.deltaTime;
             if (StartDelay <= 0)
-                Init();
+            {
+                targetList.Add(this);
+                status = UnitStatus.Working;
+            }
             return;
         }
         if (status != UnitStatus.Working)
@@ -81,6 +92,7 @@ public class UnitEnemy : MonoBehaviour
         }
     }
 
+    // Данные вида юнита и список целей по типу пути
     void Init()
     {
         if (enemyGroup != null)
@@ -97,9 +109,6 @@ public class UnitEnemy : MonoBehaviour
             case PATH_TYPE.AIR: targetList = Managers.engineLevel.TargetListAir; break;
             default: targetList = Managers.engineLevel.TargetListGround; break;
         }
-        targetList.Add(this);
-        move.delayFactorCurrent = 1;
-        status = UnitStatus.Working;
     }
 
     /// <summary>
@@ -123,7 +132,6 @@ public class UnitEnemy : MonoBehaviour
         {
             HealthCurrent = 0;
             status = UnitStatus.Finish;
-            Remove();
         }
     }
 

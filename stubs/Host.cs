@@ -9,7 +9,7 @@ namespace UnityEngine
         public static float FrameTime = 1f / 60f;
         public static bool isQuit;
         internal static string activeScene = "", pendingScene;
-        internal static double levelStart, fixedAcc;
+        internal static double fixedAcc;
         internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<GameObject> objects = new List<GameObject>();
@@ -119,7 +119,7 @@ namespace UnityEngine
         {
             Console.WriteLine("[Scene] " + name);
             foreach (var g in objects.ToArray()) if (!g.destroyed && g.transform.parent == null && !g.kept && !g.prefab) DestroyNow(g);
-            activeScene = name; levelStart = Time.t;
+            activeScene = name;
             Life.suspend++;
             try { scenes[name](); }
             catch (Exception e) { Debug.LogException(e); }
@@ -134,7 +134,7 @@ namespace UnityEngine
             foreach (var g in objects.ToArray()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
             objects.Clear(); destroys.Clear(); loads.Clear(); Coroutines.all.Clear();
             pendingScene = null; activeScene = ""; isQuit = false;
-            Time.t = Time.ut = levelStart = fixedAcc = 0; Time.frameCount = 0; Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f;
+            Time.t = Time.ut = fixedAcc = 0; Time.frameCount = 0; Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f;
             Time.deltaTime = Time.unscaledDeltaTime = 0f;
             Input.Clear(); PlayerPrefs.Wipe(); Random.InitState(0);
         }

@@ -49,14 +49,14 @@ public class LevelTests : IDisposable
         Host.Frame();
     }
 
-    // The level with its towers held, after every enemy (start delays 0, 2, 4 s) has set out
+    // The level with its towers held, after every enemy (start delays 0, 3, 6 s) has set out
     static void LoadQuiet()
     {
         Load();
         Tower("TowerMissile").status = UnitStatus.Remove;
         Tower("TowerMortal").status = UnitStatus.Remove;
         Started();
-        Host.Wait(4.1f);
+        Host.Wait(6.1f);
         Assert.Equal(3, L.TargetListGround.Count);
         Assert.Equal(3, L.TargetListSea.Count);
     }
@@ -73,6 +73,14 @@ public class LevelTests : IDisposable
         return w;
     }
 
+    // A mortar shell explodes at a point and stays spent
+    static void Blow(Vector2 at)
+    {
+        WMortal w = Shell<WMortal>("TowerMortal", at);
+        w.RemoveWeapon(false);
+        w.status = UnitStatus.Remove;
+    }
+
     [Fact]
     public void Level01_ATowerKillsAnEnemyThatWalksIntoRange()
     {
@@ -80,7 +88,7 @@ public class LevelTests : IDisposable
         Started();
         UnitEnemy first = Enemy(1);
         Tower tower = Tower("TowerMissile");
-        Assert.Equal(60, first.HealthCurrent); // Jeep, from Assets/Data/UnitEnemyData.xml
+        Assert.Equal(120, first.HealthCurrent); // Tank, from Assets/Data/UnitEnemyData.xml
         Assert.Contains(first, L.TargetListGround);
         Assert.True(Vector2.Distance(first.VirtualPosition, tower.VirtualPosition) > tower.FireRadius);
         Assert.Equal(0, first.theoreticalDamage);
@@ -116,13 +124,13 @@ public class LevelTests : IDisposable
         a.VirtualPosition = new Vector2(0, -3);
         b.VirtualPosition = new Vector2(1, -3);
         c.VirtualPosition = new Vector2(0, -3);
-        c.theoreticalDamage = 60; // a missile on its way covers it
+        c.theoreticalDamage = 120; // missiles on their way cover it
         sea.VirtualPosition = new Vector2(0, 1.5f);
         Shell<WMortal>("TowerMortal", Vector2.zero).AreaDamageEnemies(new Vector2(0, -3), 4, 40);
-        Assert.Equal(20, a.HealthCurrent, 3);
-        Assert.Equal(30, b.HealthCurrent, 3);   // 1 of radius 4: 0.75 of 40
-        Assert.Equal(60, c.HealthCurrent, 3);
-        Assert.Equal(80, sea.HealthCurrent, 3); // 4.5 away: untouched
+        Assert.Equal(80, a.HealthCurrent, 3);
+        Assert.Equal(90, b.HealthCurrent, 3);   // 1 of radius 4: 0.75 of 40
+        Assert.Equal(120, c.HealthCurrent, 3);
+        Assert.Equal(150, sea.HealthCurrent, 3); // 4.5 away: untouched
         Assert.Equal(WEAPON_TYPE.MORTAL, a.WeaponEnemyType);
     }
 
@@ -133,17 +141,19 @@ public class LevelTests : IDisposable
         UnitEnemy e = Enemy(1);
         e.ArmorCurrent = 0.5f;
         e.AddDamage(Tower("TowerMissile"), 20, 0.1f);
-        Assert.Equal(50, e.HealthCurrent, 3);
+        Assert.Equal(110, e.HealthCurrent, 3);
         Assert.Equal(0.4f, e.ArmorCurrent, 3);
         e.AddDamage(null, 20, 1f);
-        Assert.Equal(38, e.HealthCurrent, 3);
+        Assert.Equal(98, e.HealthCurrent, 3);
         Assert.Equal(0, e.ArmorCurrent);
         e.AddDamage(null, 100, 0);
         Assert.Equal(0, e.HealthCurrent);
-        Assert.Equal(UnitStatus.Remove, e.status);
-        Assert.DoesNotContain(e, L.TargetListGround);
+        Assert.Equal(UnitStatus.Finish, e.status);
         e.AddDamage(null, 10, 0); // dead: no more damage
         Assert.Equal(0, e.HealthCurrent);
+        Host.Frame(); // leaves the lists on its own update, not inside a weapon's loop over them
+        Assert.Equal(UnitStatus.Remove, e.status);
+        Assert.DoesNotContain(e, L.TargetListGround);
         Host.Frame();
         Assert.True(Enemy(1) == null);
     }
@@ -166,7 +176,7 @@ public class LevelTests : IDisposable
         e.BurningLifeTime = 1;
         e.BurningPower = 10;
         Host.Wait(2f);
-        Assert.Equal(50, e.HealthCurrent, 1);
+        Assert.Equal(110, e.HealthCurrent, 1);
         Assert.True(e.BurningLifeTime <= 0);
     }
 
@@ -176,23 +186,23 @@ public class LevelTests : IDisposable
         LoadQuiet();
         CameraEffectSnake snake = L.cameraEffectSnake;
         Managers.dataManager.UserData.EnableShake = false;
-        Shell<WMortal>("TowerMortal", new Vector2(0, 0)).RemoveWeapon(false);
+        Blow(new Vector2(0, 0));
         Assert.Equal(0, snake.SnakePower);
         Managers.dataManager.UserData.EnableShake = true;
-        Shell<WMortal>("TowerMortal", new Vector2(0.2f, 0)).RemoveWeapon(false);
+        Blow(new Vector2(0.2f, 0));
         Assert.True(snake.SnakePower > 0);
         ExplosionShuriken[] shown = UnityEngine.Object.FindObjectsOfType<ExplosionShuriken>();
         Assert.Single(shown);
         Assert.Equal(1.5f, shown[0].particles[0].startSize); // Explode(1.5) reached by SendMessage
         Assert.Single(UnityEngine.Object.FindObjectsOfType<CraterEffect>());
-        Shell<WMortal>("TowerMortal", new Vector2(0.5f, 0)).RemoveWeapon(false);
+        Blow(new Vector2(0.5f, 0));
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<ExplosionShuriken>().Length);
         Host.Wait(2.1f);
-        Shell<WMortal>("TowerMortal", new Vector2(0, 0)).RemoveWeapon(false);
-        Assert.Equal(1, UnityEngine.Object.FindObjectsOfType<ExplosionShuriken>().Length);
+        Blow(new Vector2(0, 0));
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<ExplosionShuriken>()); // 2 s later the same place explodes again
         Managers.dataManager.UserData.EnableExplosion = false;
-        Shell<WMortal>("TowerMortal", new Vector2(3, 0)).RemoveWeapon(false);
-        Assert.Equal(1, UnityEngine.Object.FindObjectsOfType<ExplosionShuriken>().Length);
+        Blow(new Vector2(3, 0));
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<ExplosionShuriken>());
     }
 
     [Fact]
@@ -269,7 +279,7 @@ public class LevelTests : IDisposable
         Load();
         Started();
         EnemyGroup group = Find("EnemyGroupSea").GetComponent<EnemyGroup>();
-        Assert.Equal(80, group.unitEnemyData.Health);
+        Assert.Equal(150, group.unitEnemyData.Health);
         group.UnitName = "Nobody";
         group.Init();
         Assert.Contains("[Error] Not Found UnitName Nobody", log.ToString());

@@ -14,21 +14,21 @@ public class LoadTests : MenuTestBase
         Host.Reset();
         Host.RegisterScene("Level 02", () => { });
         PlayerPrefs.SetString("UserData", JsonUtility.ToJson(new UserData { CurrentLevelName = "Level 02" }));
-        Open(LoadingScene);
-        string tip = Get<Text>("labelInfo").text;
-        Assert.Contains(tip, Enumerable.Range(1, 17).Select(i => Data.Dictionary_Languages["LABEL_LOADING_INFO_" + i]));
-        List<string> shown = new List<string>();
         float start = Time.unscaledTime;
+        Open(LoadingScene, 0.5f);
+        Assert.Contains(Get<Text>("labelInfo").text, Enumerable.Range(1, 17).Select(i => Data.Dictionary_Languages["LABEL_LOADING_INFO_" + i]));
+        List<string> shown = new List<string>();
         while (Scene == LoadingScene && Time.unscaledTime < 10)
         {
             string percent = Get<Text>("labelPercent").text;
-            if (!shown.Contains(percent)) shown.Add(percent);
+            if (shown.LastOrDefault() != percent) shown.Add(percent);
             Host.Frame();
         }
         Assert.Equal("Level 02", Scene);
-        Assert.True(Time.unscaledTime - start >= 2.6f); // at least MinimumTimeLeftLoading (3 s) from the load's start at 0.6 s
-        Assert.InRange(shown.Count, 10, 16); // 11 to 16 steps, the last one ("100 %") shown while the level activates
-        Assert.All(shown, p => Assert.True(int.Parse(p.TrimEnd(' ', '%')) < 100 || p == "100 %"));
+        Assert.True(Time.unscaledTime - start >= 3.6f); // 0.6 s, then at least MinimumTimeLeftLoading (3 s)
+        Assert.Equal("0 %", shown[0]);
+        Assert.Equal("100 %", shown.Last());
+        Assert.InRange(shown.Count, 11, 16);
     }
 
     [Fact]

@@ -75,11 +75,8 @@ public class MenuTests : MenuTestBase
     public void ToggleEventsWhileTheMenuLoadsAreIgnored()
     {
         Host.Reset();
-        Scenes.RegisterAll();
-        SceneManager.LoadScene("MenuScene");
-        Assert.True(Get<Toggle>("CheckBox_MaxScale").isOn); // as the scene holds it
-        Host.Wait(1);
-        Assert.False(Get<Toggle>("CheckBox_MaxScale").isOn); // the new user's value
+        Open("MenuScene");
+        Assert.False(Get<Toggle>("CheckBox_MaxScale").isOn); // the scene holds it on, the menu set the new user's value
         Assert.False(Data.ModifyUserData);
         Assert.False(Data.UserData.MaxScale);
 

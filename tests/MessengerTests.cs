@@ -44,7 +44,8 @@ public class MessengerTests
     public void HandlerWithAnotherSignatureIsRefused()
     {
         int n = 0;
-        Messenger.AddListener("S", () => n++);
+        Action h = () => n++;
+        Messenger.AddListener("S", h);
         Assert.Throws<MessengerInternal.ListenerException>(() => Messenger<int>.AddListener("S", x => n += x));
         Assert.Throws<MessengerInternal.ListenerException>(() => Messenger.AddListener<int>("S", () => n));
         Messenger.Broadcast("S");

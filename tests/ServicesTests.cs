@@ -38,9 +38,8 @@ public class ServicesTests : MenuTestBase
     public void AdBeforeALevelShowsAtItsPriceWithItsEvents()
     {
         Host.Reset();
-        Assert.False(AdShown());
-        int price = Data.Dictionary_Price["LOAD_LEVEL"]["ads"];
-        for (int i = 2; i < price; i++) Assert.False(AdShown());
+        int price = Prefabs.DataManager().GetComponent<DataManager>().Dictionary_Price["LOAD_LEVEL"]["ads"];
+        for (int i = 1; i < price; i++) Assert.False(AdShown());
         string output = Output(() => Open("UnityAdsShow"));
         Assert.Contains("[Ads]", output);
         Assert.Contains("_SkippableVideoAd - Level 1(Level 01)", output);

@@ -30,14 +30,12 @@ namespace UnityEngine
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
         public bool allowSceneActivation = true;
-        public int priority;
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal string method;
         internal object wait;
         internal int frame, tick;
         internal double until;
@@ -50,7 +48,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> all = new List<Coroutine>();
         internal static int tick;
 
-        internal static Coroutine Start(MonoBehaviour b, IEnumerator e, string method)
+        internal static Coroutine Start(MonoBehaviour b, IEnumerator e)
         {
             if (e == null) return null;
             if (b.destroyed || !b.gameObject.activeInHierarchy || b.gameObject.IsAsset)
@@ -58,7 +56,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = b, method = method };
+            var c = new Coroutine { owner = b };
             c.stack.Push(e);
             all.Add(c);
             Step(c);
@@ -114,11 +112,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Stop(MonoBehaviour b, Coroutine co, IEnumerator e, string method)
-        {
-            foreach (var c in all)
-                if (ReferenceEquals(c.owner, b) && (co == null || c == co) && (e == null || c.stack.Contains(e)) && (method == null || c.method == method)) c.done = true;
-        }
         internal static void StopAll(MonoBehaviour b) { foreach (var c in all) if (ReferenceEquals(c.owner, b)) c.done = true; }
         internal static void Compact() => all.RemoveAll(c => c.done);
     }

@@ -28,7 +28,6 @@ namespace UnityEngine
         public bool activeInHierarchy => self && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         internal bool IsAsset => transform.root.gameObject.prefab;
         public void SetActive(bool value) { if (self == value) return; self = value; Life.Tree(this); }
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type t)
@@ -46,20 +45,13 @@ namespace UnityEngine
 
         public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default; }
         public Component GetComponent(Type type) { foreach (var c in comps) if (type.IsInstanceOfType(c)) return c; return null; }
-        public Component GetComponent(string type) { foreach (var c in comps) if (c.GetType().Name == type) return c; return null; }
         public T[] GetComponents<T>() { var r = new List<T>(); foreach (var c in comps) if (c is T t) r.Add(t); return r.ToArray(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { var a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default; }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { var r = new List<T>(); Collect(this, r, includeInactive); return r.ToArray(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { var r = new List<T>(); Collect(this, r, includeInactive); return r.Count > 0 ? r[0] : default; }
         static void Collect<T>(GameObject g, List<T> r, bool all)
         {
             if (!all && !g.activeInHierarchy) return;
             foreach (var c in g.comps) if (c is T t) r.Add(t);
             foreach (var ch in g.transform.children) Collect(ch.gameObject, r, all);
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default;
         }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -79,7 +71,6 @@ namespace UnityEngine
             return null;
         }
         public static GameObject FindGameObjectWithTag(string tag) { foreach (var g in Host.SceneObjects()) if (g.tag == tag && g.activeInHierarchy) return g; return null; }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Host.SceneObjects().FindAll(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 

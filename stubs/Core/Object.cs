@@ -31,19 +31,18 @@ namespace UnityEngine
 
         /// Destroys at the end of the frame, or after t seconds of scaled time.
         public static void Destroy(Object obj, float t = 0f) { if (!Dead(obj)) Host.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!Dead(obj)) Host.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object target)
-        {
-            var go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.kept = true;
-        }
-        public static T FindObjectOfType<T>() where T : Object { var a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : null; }
+        /// Components (or objects) of T on active scene objects.
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var r = new List<T>();
             foreach (var go in Host.SceneObjects())
-                if (go.activeInHierarchy) { if (go is T g) r.Add(g); foreach (var c in go.comps) if (c is T t && (c is not Behaviour b || b.enabled)) r.Add(t); }
+                if (go.activeInHierarchy) { if (go is T g) r.Add(g); foreach (var c in go.comps) if (c is T t) r.Add(t); }
             return r.ToArray();
+        }
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.kept = true;
         }
     }
 
@@ -53,13 +52,10 @@ namespace UnityEngine
         public Transform transform => gameObject?.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-        public bool CompareTag(string t) => gameObject.tag == t;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type t) => gameObject.GetComponent(t);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public void SendMessage(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(m, v, o);
         public void SendMessage(string m, SendMessageOptions o) => gameObject.SendMessage(m, null, o);
     }
@@ -78,24 +74,18 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, live, started;
-        public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
         public Coroutine StartCoroutine(string methodName, object value = null)
         {
             var m = Messages.Find(GetType(), methodName, value != null);
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            return Coroutines.Start(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null), methodName);
+            return Coroutines.Start(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
         }
-        public void StopCoroutine(Coroutine c) { if (c != null) Coroutines.Stop(this, c, null, null); }
-        public void StopCoroutine(IEnumerator e) { if (e != null) Coroutines.Stop(this, null, e, null); }
-        public void StopCoroutine(string methodName) => Coroutines.Stop(this, null, null, methodName);
-        public void StopAllCoroutines() => Coroutines.Stop(this, null, null, null);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
@@ -103,10 +93,4 @@ namespace UnityEngine
         public RequireComponent(Type t) { m_Type0 = t; }
     }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    public class PropertyAttribute : Attribute { }
-    public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string h) { } }
-    public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-    public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string t) { } }
-    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute(int lines = 3) { } }
-    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute(int min = 3, int max = 3) { } }
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float time => (float)t;
         public static float unscaledTime => (float)ut;
-        public static float realtimeSinceStartup => (float)ut;
-        public static float timeSinceLevelLoad => (float)(t - Host.levelStart);
         public static int frameCount { get; internal set; }
     }
 
@@ -53,10 +51,7 @@ namespace UnityEngine
         public static int Range(int min, int max) => min == max ? min : min < max ? min + (int)(Next() % (uint)(max - min)) : max + 1 + (int)(Next() % (uint)(min - max));
         /// Float range takes in the maximum.
         public static float Range(float min, float max) => min + (max - min) * value;
-        public static Vector2 insideUnitCircle { get { float a = value * 2f * Mathf.PI, r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); } }
     }
-
-    public enum RuntimePlatform { LinuxPlayer = 13, Android = 11 }
 
     public static class Application
     {
@@ -65,8 +60,6 @@ namespace UnityEngine
             ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local/share/Security");
         public static string version = "1.0";
         public static int targetFrameRate = -1;
-        public static bool isPlaying => true;
-        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         public static void OpenURL(string url) => Console.WriteLine("[URL] " + url);
         public static void Quit()
         {
@@ -81,10 +74,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Mouse0 = 323, Mouse1, Mouse2
+        None = 0, Return = 13, Escape = 27, Space = 32, Mouse0 = 323, Mouse1, Mouse2
     }
 
     public static class Input
@@ -110,13 +100,10 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1280, height = 720;
-        public static float dpi = 96f;
     }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier = "stand-in-device";
-        public static string deviceModel = "stand-in";
-        public static int systemMemorySize = 4096;
     }
 }

@@ -7,10 +7,11 @@ namespace UnityEngine
         public Color startColor = Color.white;
         public int maxParticles = 1000;
         [SerializeField] MinMaxCurve m_Rate = 10f;
-        public bool isPlaying { get; private set; }
-        public bool isStopped => !isPlaying;
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        [System.NonSerialized] bool playing;
+        public bool isPlaying => playing;
+        public bool isStopped => !playing;
+        public void Play() => playing = true;
+        public void Stop() => playing = false;
         /// As in Unity, the module is a handle: setting its members sets the system's.
         public EmissionModule emission => new EmissionModule(this);
 
@@ -51,7 +52,7 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f, pitch = 1f;
         public bool loop;
-        float start = -1f;
+        [System.NonSerialized] float start = -1f;
         public bool isPlaying => start >= 0 && clip != null && isActiveAndEnabled && (loop || Time.time - start < clip.length);
         public void Play() { if (clip != null) start = Time.time; }
         public void Stop() => start = -1f;

@@ -50,14 +50,7 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public class Sprite : Object
-    {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite { texture = texture, rect = rect };
-    }
-
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public class Sprite : Object { }
 
     /// Pixels in memory, rows from the bottom.
     public class Texture2D : Object
@@ -66,10 +59,7 @@ namespace UnityEngine
         public int width { get; }
         public int height { get; }
         public Texture2D(int width, int height) { this.width = width; this.height = height; px = new Color[width * height]; }
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
-        public Color GetPixel(int x, int y) => px[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
         public Color[] GetPixels() => (Color[])px.Clone();
-        public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) px[y * width + x] = color; }
         public void SetPixels(Color[] colors)
         {
             if (colors.Length != px.Length) throw new ArgumentException("Array size must be at least width*height");
@@ -88,7 +78,6 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; }
         public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : Color.white;
         public void SetColor(string name, Color value) => colors[name] = value;
-        public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out var v) ? v : Vector2.zero;
         public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
         public bool SetPass(int pass) => true;
     }
@@ -96,7 +85,6 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         [SerializeField] Vector3[] m_Positions = { Vector3.zero, new Vector3(0, 0, 1) };
-        public bool useWorldSpace = true;
         public int positionCount { get => m_Positions.Length; set => Array.Resize(ref m_Positions, Math.Max(0, value)); }
         public void SetVertexCount(int count) => positionCount = count;
         public void SetPosition(int index, Vector3 position)

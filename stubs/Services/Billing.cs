@@ -16,11 +16,11 @@ namespace UnityEngine.Purchasing
         /// Answers a frame later whether anything is owned.
         public static void Restore(Action<bool> onResult)
         {
-            bool any = ServiceStandIn.I.owned.Count > 0;
+            bool any = ServiceStandIn.Peek?.owned.Count > 0;
             Console.WriteLine("[Billing] restore: " + (any ? "owned" : "nothing owned"));
             ServiceStandIn.Later(() => onResult?.Invoke(any));
         }
-        public static bool IsOwned(string productId) => ServiceStandIn.I.owned.Contains(productId);
+        public static bool IsOwned(string productId) => ServiceStandIn.Peek?.owned.Contains(productId) == true;
         /// For tests only.
         public static void TestMarkOwned(string productId) => ServiceStandIn.I.owned.Add(productId);
     }

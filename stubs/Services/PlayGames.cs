@@ -33,7 +33,7 @@ namespace GooglePlayGames
     public class PlayGamesLocalUser : PlayGamesUserProfile, ILocalUser
     {
         internal PlayGamesLocalUser() : base("Player", "local", "") { }
-        public bool authenticated => ServiceStandIn.I.signedIn;
+        public bool authenticated => ServiceStandIn.Peek?.signedIn == true;
         public void Authenticate(Action<bool> callback) => ServiceStandIn.Later(() => { ServiceStandIn.I.signedIn = true; callback?.Invoke(true); });
     }
 
@@ -43,9 +43,7 @@ namespace GooglePlayGames
         public static PlayGamesPlatform Activate() => Instance;
         public ILocalUser localUser { get; } = new PlayGamesLocalUser();
         public ISavedGameClient SavedGame { get; } = new SavedGameClient();
-        public void Authenticate(Action<bool> callback) => localUser.Authenticate(callback);
-        public bool IsAuthenticated() => localUser.authenticated;
-        public void SignOut() => ServiceStandIn.I.signedIn = false;
+        public void SignOut() { if (ServiceStandIn.Peek != null) ServiceStandIn.Peek.signedIn = false; }
         /// Prints `[Leaderboard] id`.
         public void ShowLeaderboardUI(string leaderboardId) => Console.WriteLine("[Leaderboard] " + leaderboardId);
     }

@@ -19,6 +19,8 @@ namespace UnityEngine
                 return inst;
             }
         }
+        /// The state without making the object: null before any service call since Host.Reset.
+        internal static ServiceStandIn Peek => inst != null ? inst : null;
         internal static void Later(Action answer) => I.StartCoroutine(Run(answer));
         static IEnumerator Run(Action answer) { yield return null; answer(); }
     }

@@ -101,8 +101,5 @@ namespace UnityEngine
             if (click != null && click == d.pointerPress && !d.dragging) Send<IPointerClickHandler>(click, h => h.OnPointerClick(d));
             if (d.dragging) Send<IEndDragHandler>(d.pointerDrag ?? go, h => h.OnEndDrag(d));
         }
-
-        /// Press and release on go.
-        public static void Click(GameObject go, Vector2 screenPos) { Press(go, screenPos); Release(go, screenPos); }
     }
 }

@@ -9,14 +9,12 @@ namespace UnityEngine
 {
     public class Canvas : Behaviour { }
     public interface ICanvasRaycastFilter { bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera); }
-    /// The tint a Graphic is drawn with (multiplies its colour); CrossFadeColor/CrossFadeAlpha tween it, as in Unity.
+    /// The tint a Graphic is drawn with (multiplies its colour); CrossFadeColor tweens it, as in Unity.
     public class CanvasRenderer
     {
         Color c = Color.white;
         public Color GetColor() => c;
         public void SetColor(Color color) => c = color;
-        public float GetAlpha() => c.a;
-        public void SetAlpha(float alpha) => c.a = alpha;
     }
 }
 
@@ -31,17 +29,14 @@ namespace UnityEngine.UI
         public CanvasRenderer canvasRenderer { get; } = new CanvasRenderer();
         int tween;
 
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) => Fade(targetColor, duration, ignoreTimeScale, true, useAlpha);
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => Fade(new Color(1, 1, 1, alpha), duration, ignoreTimeScale, false, true);
-
-        void Fade(Color to, float duration, bool unscaled, bool rgb, bool alpha)
+        /// Tweens canvasRenderer's colour (not color) over duration seconds; without useAlpha the alpha stays.
+        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
         {
             var from = canvasRenderer.GetColor();
-            if (!rgb) { to.r = from.r; to.g = from.g; to.b = from.b; }
-            if (!alpha) to.a = from.a;
+            if (!useAlpha) targetColor.a = from.a;
             int id = ++tween;
-            if (duration <= 0 || !gameObject.activeInHierarchy) canvasRenderer.SetColor(to);
-            else StartCoroutine(Tween(id, from, to, duration, unscaled));
+            if (duration <= 0 || !gameObject.activeInHierarchy) canvasRenderer.SetColor(targetColor);
+            else StartCoroutine(Tween(id, from, targetColor, duration, ignoreTimeScale));
         }
 
         IEnumerator Tween(int id, Color from, Color to, float duration, bool unscaled)
@@ -88,19 +83,18 @@ namespace UnityEngine.UI
         [SerializeField] ToggleGroup m_Group;
         [SerializeField] bool m_IsOn;
         public ToggleGroup group { get => m_Group; set => SetGroup(value, true); }
-        public bool isOn { get => m_IsOn; set => Set(value, true); }
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
+        public bool isOn { get => m_IsOn; set => Set(value); }
 
-        void Set(bool value, bool send)
+        void Set(bool value)
         {
             if (m_IsOn == value) return;
             m_IsOn = value;
             if (m_Group != null && m_Group.isActiveAndEnabled && IsActive() && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)))
             {
                 m_IsOn = true;
-                m_Group.NotifyToggleOn(this, send);
+                m_Group.NotifyToggleOn(this);
             }
-            if (send) onValueChanged.Invoke(m_IsOn);
+            onValueChanged.Invoke(m_IsOn);
         }
 
         void SetGroup(ToggleGroup g, bool setMember)
@@ -109,7 +103,7 @@ namespace UnityEngine.UI
             if (setMember) m_Group = g;
             if (g == null || !IsActive()) return;
             if (!g.toggles.Contains(this)) g.toggles.Add(this);
-            if (m_IsOn) g.NotifyToggleOn(this, true);
+            if (m_IsOn) g.NotifyToggleOn(this);
         }
 
         void OnEnable() => SetGroup(m_Group, false);
@@ -122,10 +116,7 @@ namespace UnityEngine.UI
         [SerializeField] bool m_AllowSwitchOff;
         public bool allowSwitchOff { get => m_AllowSwitchOff; set => m_AllowSwitchOff = value; }
         internal readonly List<Toggle> toggles = new List<Toggle>();
-        internal void NotifyToggleOn(Toggle on, bool send)
-        {
-            foreach (var t in toggles.ToArray()) if (t != on) { if (send) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
-        }
+        internal void NotifyToggleOn(Toggle on) { foreach (var t in toggles.ToArray()) if (t != on) t.isOn = false; }
         public bool AnyTogglesOn() => toggles.Exists(t => t.isOn);
         public IEnumerable<Toggle> ActiveToggles() => toggles.Where(t => t.isOn);
     }
@@ -135,35 +126,28 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
         [SerializeField] float m_MinValue, m_MaxValue = 1, m_Value;
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, true); } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
-        public float value { get => m_Value; set => Set(value, true); }
-        public void SetValueWithoutNotify(float input) => Set(input, false);
-        void Set(float v, bool send)
+        public float value
         {
-            v = Mathf.Clamp(v, m_MinValue, m_MaxValue);
-            if (m_Value == v) return;
-            m_Value = v;
-            if (send) onValueChanged.Invoke(v);
+            get => m_Value;
+            set { value = Mathf.Clamp(value, m_MinValue, m_MaxValue); if (m_Value == value) return; m_Value = value; onValueChanged.Invoke(value); }
         }
     }
 
     public class Shadow : UIBehaviour { }
 
-    /// Content moves under the viewport (its parent): by drag deltas, or by horizontalNormalizedPosition
+    /// The content (a child) moves under this rect as viewport: by drag deltas, or by horizontalNormalizedPosition
     /// 0..1 over (content width - viewport width). No elasticity or inertia.
     public class ScrollRect : UIBehaviour, IDragHandler
     {
-        [SerializeField] RectTransform m_Content, m_Viewport;
+        [SerializeField] RectTransform m_Content;
         [SerializeField] bool m_Horizontal = true, m_Vertical = true;
         public RectTransform content { get => m_Content; set => m_Content = value; }
-        public RectTransform viewport { get => m_Viewport; set => m_Viewport = value; }
         public bool horizontal { get => m_Horizontal; set => m_Horizontal = value; }
         public bool vertical { get => m_Vertical; set => m_Vertical = value; }
 
         float Hidden(out float viewMin, out float contentMin)
         {
-            var view = m_Viewport != null ? m_Viewport : (RectTransform)transform;
+            var view = (RectTransform)transform;
             float s = m_Content.localScale.x;
             viewMin = view.rect.xMin;
             contentMin = m_Content.localPosition.x + m_Content.rect.xMin * s;
@@ -172,9 +156,10 @@ namespace UnityEngine.UI
 
         public float horizontalNormalizedPosition
         {
-            get { float h = Hidden(out float v, out float c); return h > 0.001f ? (v - c) / h : (v > c ? 1 : 0); }
+            get { if (m_Content == null) return 0; float h = Hidden(out float v, out float c); return h > 0.001f ? (v - c) / h : (v > c ? 1 : 0); }
             set
             {
+                if (m_Content == null) return;
                 float h = Hidden(out float v, out float c);
                 var p = m_Content.localPosition;
                 p.x += v - value * Mathf.Max(h, 0) - c;
