@@ -44,6 +44,7 @@ public static class Program
 			catch (Exception e) { Console.WriteLine("[Error] " + line + ": " + (e.InnerException ?? e).Message); }
 			if (!Host.isQuit) Host.Frame();
 		}
+		if (!Host.isQuit) Application.Quit(); // closing the player, as Unity does
 		return 0;
 	}
 
@@ -141,9 +142,11 @@ public static class Program
 			Toggle tg = o.GetComponent<Toggle>();
 			Slider sl = o.GetComponent<Slider>();
 			Component enemy = o.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == "UnitEnemy");
+			Component item = o.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == "ItemInventory");
 			if (text != null) Console.WriteLine(o.name + ": \"" + (text.text ?? "").Replace("\n", "\\n") + "\"");
 			else if (tg != null) Console.WriteLine(o.name + ": " + (tg.isOn ? "on" : "off"));
 			else if (sl != null) Console.WriteLine(o.name + ": " + sl.value.ToString("F2", Inv));
+			else if (item != null) Console.WriteLine(o.name + ": " + Member(item, "SlotName") + " cell " + Member(item, "IndexX") + "," + Member(item, "IndexY"));
 			else if (enemy != null) Console.WriteLine(o.name + ": health " + Convert.ToSingle(Member(enemy, "HealthCurrent")).ToString("0.0##", Inv));
 			else if (o.transform.parent != null && o.transform.parent.GetComponent<Camera>() != null) Console.WriteLine(o.name + ": at " + o.transform.localPosition); // HUD on the camera
 			if (o == ComponentScene.Root) // a lone component: its inspector numbers
