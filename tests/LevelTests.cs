@@ -99,6 +99,20 @@ public class LevelTests : IDisposable
     }
 
     [Fact]
+    public void Level01_OpenedFromTheLoadingScene_KeepsItsDataManager()
+    {
+        Scenes.RegisterAll();
+        SceneManager.LoadScene("LoadScene");
+        Host.Frame();
+        DataManager came = GameObject.FindGameObjectWithTag("DataManager").GetComponent<DataManager>();
+        for (int i = 0; i < 1000 && SceneManager.GetActiveScene().name != "Level 01"; i++) Host.Frame();
+        Started();
+        Assert.Same(came, Managers.dataManager);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<DataManager>());
+        Assert.True(Managers.isGameWork());
+    }
+
+    [Fact]
     public void Tower_TakesSpentShellsFromThePoolBeforeMakingNew()
     {
         Load();
