@@ -10,16 +10,12 @@ using Xunit;
 // "Level 01" as the player builds it: engines, enemies on the paths, towers and their shells.
 public class LevelTests : IDisposable
 {
-    readonly string oldDataPath = Application.dataPath;
     readonly TextWriter oldOut = Console.Out;
     readonly StringWriter log = new StringWriter();
 
     public LevelTests()
     {
         Host.Reset();
-        string dir = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(dir, "Assets/Data/UnitEnemyData.xml"))) dir = Path.GetDirectoryName(dir);
-        Application.dataPath = Path.Combine(dir, "Assets");
         Console.SetOut(log);
     }
 
@@ -27,7 +23,6 @@ public class LevelTests : IDisposable
     {
         Host.Reset();
         Console.SetOut(oldOut);
-        Application.dataPath = oldDataPath;
     }
 
     static EngineLevel L => Managers.engineLevel;

@@ -11,11 +11,6 @@ public abstract class MenuTestBase : IDisposable
 {
     readonly string dir = Directory.CreateTempSubdirectory("security-test").FullName;
     protected MenuTestBase() { Application.persistentDataPath = dir; }
-    static MenuTestBase() // the player's Assets/ (the language files), found as the player finds it
-    {
-        for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-            if (Directory.Exists(Path.Combine(d.FullName, "Assets"))) { Application.dataPath = Path.Combine(d.FullName, "Assets"); break; }
-    }
     public void Dispose() { Directory.Delete(dir, true); }
 
     protected static void Open(string scene, float seconds = 1f)

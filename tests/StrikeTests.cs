@@ -9,15 +9,11 @@ using Xunit;
 // Strikes in "Level 01": a strike button arms, a release on the map panel launches at that point.
 public class StrikeTests : IDisposable
 {
-    readonly string oldDataPath = Application.dataPath;
     readonly TextWriter oldOut = Console.Out;
 
     public StrikeTests()
     {
         Host.Reset();
-        string dir = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(dir, "Assets/Data/UnitEnemyData.xml"))) dir = Path.GetDirectoryName(dir);
-        Application.dataPath = Path.Combine(dir, "Assets");
         Console.SetOut(new StringWriter());
     }
 
@@ -25,7 +21,6 @@ public class StrikeTests : IDisposable
     {
         Host.Reset();
         Console.SetOut(oldOut);
-        Application.dataPath = oldDataPath;
     }
 
     static GameObject Find(string name) => Host.SceneObjects().Find(g => g.name == name);
