@@ -7,7 +7,8 @@ using UnityEngine;
 using StbImageSharp;
 
 // A script dropped on an empty object and Play pressed: one object carrying the component,
-// its unset component fields filled with child objects, its Texture2D fields read from a PNG.
+// its unset component fields (and empty component lists) filled with child objects, its Texture2D
+// fields read from a PNG, Material fields a plain material; a script with OnPostRender sits on a camera.
 public static class ComponentScene
 {
 	public static GameObject Root;
@@ -23,6 +24,8 @@ public static class ComponentScene
 		if (type == null) return null;
 		Root = typeof(UnityEngine.EventSystems.IEventSystemHandler).IsAssignableFrom(type) ? new GameObject(className, typeof(RectTransform)) : new GameObject(className); // a UI script sits on a UI object
 		Root.SetActive(false); // fields are set before Awake, as the scene file would hold them
+		if (type.GetMethod("OnPostRender", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
+			Root.AddComponent<Camera>(); // a script drawn after the camera renders sits on a camera
 		Component c = Root.AddComponent(type);
 		foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 		{
@@ -36,6 +39,16 @@ public static class ComponentScene
 			}
 			else if (f.FieldType == typeof(Texture2D) && texturePath != null)
 				f.SetValue(c, LoadTexture(texturePath));
+			else if (f.FieldType == typeof(Material))
+				f.SetValue(c, new Material(Shader.Find("Sprites/Default")));
+			else if (f.FieldType.IsArray && typeof(Component).IsAssignableFrom(f.FieldType.GetElementType()) && f.FieldType != typeof(Transform[]) && !f.FieldType.GetElementType().IsAbstract && (f.GetValue(c) as Array)?.Length == 0)
+			{ // an empty list of components: one child element
+				GameObject child = new GameObject(f.Name);
+				child.transform.SetParent(Root.transform);
+				Array a = Array.CreateInstance(f.FieldType.GetElementType(), 1);
+				a.SetValue(child.AddComponent(f.FieldType.GetElementType()), 0);
+				f.SetValue(c, a);
+			}
 			else if (f.IsPublic && f.GetValue(c) == null && typeof(Delegate).IsAssignableFrom(f.FieldType) && f.FieldType.GetMethod("Invoke").ReturnType == typeof(void))
 			{ // a hook other code would set: its calls are printed
 				ParameterExpression[] ps = f.FieldType.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
@@ -43,6 +56,8 @@ public static class ComponentScene
 				f.SetValue(c, Expression.Lambda(f.FieldType, Expression.Call(typeof(ComponentScene).GetMethod("Report"), Expression.Constant(className + "." + f.Name), args), ps).Compile());
 			}
 		}
+		foreach (Renderer r in Root.GetComponents<Renderer>()) // added in the editor, a renderer gets the default material
+			if (r.sharedMaterial == null) r.sharedMaterial = new Material(Shader.Find("Sprites/Default"));
 		Root.SetActive(true);
 		return Root;
 	}

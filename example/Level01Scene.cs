@@ -66,6 +66,10 @@ public static class Level01Scene
         GameObject cam = Obj("MainCamera", new Vector3(0, 0, -10), "MainCamera");
         cam.AddComponent<Camera>().orthographic = true;
         engineLevel.cameraEffectSnake = cam.AddComponent<CameraEffectSnake>();
+        // The curtain: FadeCamera hangs it under the camera and fades it out as the level opens
+        GameObject curtain = Obj("FadeCamera", Vector3.zero);
+        Child("Curtain", curtain).AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+        curtain.AddComponent<FadeCamera>();
 
         canvas = MenuSceneScene.Canvas();
         MenuSceneScene.Label("FramesPerSecond", canvas).gameObject.AddComponent<FramesPerSecond>();

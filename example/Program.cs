@@ -67,13 +67,14 @@ public static class Program
 
 	static void Run(string[] w)
 	{
-		int n = Array.IndexOf(new[] { "show", "wait", "key", "click", "slide", "call", "press", "release", "drop" }, w[0]);
+		int n = Array.IndexOf(new[] { "show", "wait", "key", "move", "click", "slide", "call", "press", "release", "drop" }, w[0]);
 		if (n < 0) throw new Exception("unknown command");
-		if (w.Length < new[] { 1, 2, 2, 2, 3, 3, 4, 4, 4 }[n]) throw new Exception("missing argument");
-		GameObject go = n < 3 ? null : Find(w[1]);
+		if (w.Length < new[] { 1, 2, 2, 3, 2, 3, 3, 4, 4, 4 }[n]) throw new Exception("missing argument");
+		GameObject go = n < 4 ? null : Find(w[1]);
 		switch (w[0])
 		{
 			case "wait": Host.Wait(F(w[1])); break;
+			case "move": Input.mousePosition = new Vector3(F(w[1]), F(w[2]), 0); break; // the mouse moves, its buttons stay as they are
 			case "click": // press, a frame, release: Button's onClick if interactable, Toggle's flip, other handlers
 				Pointer(go, "press", Center(go)); Host.Frame(); Pointer(go, "release", Center(go)); break;
 			case "slide": go.GetComponent<Slider>().value = F(w[2]); break;
@@ -81,7 +82,7 @@ public static class Program
 				KeyCode k = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
 				Host.KeyDown(k); Host.Frame(); Host.KeyUp(k); break;
 			case "press": case "release": case "drop": Pointer(go, w[0], new Vector2(F(w[2]), F(w[3]))); break;
-			case "call": Call(go, w[2], w.Length > 3 ? w[3] : null); break;
+			case "call": Call(go, w[2], w.Skip(3).ToArray()); break;
 			default: Show(); break;
 		}
 	}
@@ -110,26 +111,31 @@ public static class Program
 		else { Host.MouseButton(0, false); PointerInput.Drop(go, pos); }
 	}
 
-	static void Call(GameObject go, string method, string arg)
+	// The first overload of that name whose parameters take the arguments
+	static void Call(GameObject go, string method, string[] args)
 	{
-		int n = arg == null ? 0 : 1;
 		foreach (Component c in go.GetComponents<Component>())
-		{
-			MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == n);
-			if (m == null) continue;
-			object[] a = n == 0 ? new object[0] : new[] { Arg(m.GetParameters()[0].ParameterType, arg) };
-			object r = m.Invoke(c, a);
-			if (r is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
-			return;
-		}
-		throw new Exception("no method " + method + " on " + go.name);
+			foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.Where(x => x.Name == method && x.GetParameters().Length == args.Length))
+			{
+				object[] a;
+				try { a = m.GetParameters().Select((p, i) => Arg(p.ParameterType, args[i])).ToArray(); }
+				catch { continue; }
+				object r = m.Invoke(c, a);
+				if (r is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
+				return;
+			}
+		throw new Exception("no method " + method + " on " + go.name + " taking " + string.Join(" ", args));
 	}
 
+	// A number, word or true/false; "x,y[,z]" a vector; an object's name its component; a word a one-second clip (no sound files here)
 	static object Arg(Type t, string s)
 	{
 		if (t == typeof(string)) return s;
 		if (t.IsEnum) return Enum.Parse(t, s, true);
+		if (t == typeof(Vector3) || t == typeof(Vector2)) { float[] v = s.Split(',').Select(F).ToArray(); return t == typeof(Vector2) ? new Vector2(v[0], v[1]) : (object)new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0); }
+		if (typeof(Component).IsAssignableFrom(t)) return Find(s).GetComponent(t) ?? throw new Exception("no " + t.Name + " on " + s);
+		if (t == typeof(AudioClip)) return AudioClip.Create(s, 44100, 1, 44100, false);
 		return Convert.ChangeType(s, t, Inv);
 	}
 
@@ -149,15 +155,49 @@ public static class Program
 			else if (item != null) Console.WriteLine(o.name + ": " + Member(item, "SlotName") + " cell " + Member(item, "IndexX") + "," + Member(item, "IndexY"));
 			else if (enemy != null) Console.WriteLine(o.name + ": health " + Convert.ToSingle(Member(enemy, "HealthCurrent")).ToString("0.0##", Inv));
 			else if (o.transform.parent != null && o.transform.parent.GetComponent<Camera>() != null) Console.WriteLine(o.name + ": at " + o.transform.localPosition); // HUD on the camera
-			if (o == ComponentScene.Root) // a lone component: its inspector numbers
+			else Visible(o);
+			if (o == ComponentScene.Root) // a lone component: its transform and inspector numbers, vectors and arrays
+			{
+				if (o.GetComponent<Camera>() == null) Console.WriteLine(o.name + ": at " + Val(o.transform.position) + ", rotation " + Val(o.transform.eulerAngles));
 				foreach (MonoBehaviour mb in o.GetComponents<MonoBehaviour>())
 				{
 					var v = mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
-						.Where(f => f.FieldType.IsPrimitive || f.FieldType == typeof(string))
-						.Select(f => f.Name + " " + Convert.ToString(f.GetValue(mb), Inv));
+						.Where(f => f.FieldType.IsPrimitive || f.FieldType == typeof(string) || f.FieldType == typeof(Vector2) || f.FieldType == typeof(Vector3) || f.FieldType.IsArray)
+						.Select(f => f.Name + " " + Val(f.GetValue(mb)));
 					if (v.Any()) Console.WriteLine(o.name + ": " + string.Join(", ", v));
 				}
+			}
 		}
+	}
+
+	// What the renderer, the speakers and the animation would show: one line, its parts joined
+	static void Visible(GameObject o)
+	{
+		var s = new System.Collections.Generic.List<string>();
+		Camera cam = o.GetComponent<Camera>();
+		if (cam != null) s.Add("camera at " + Val(o.transform.position) + ", size " + Val(cam.orthographicSize) + ", rotation " + Val(o.transform.eulerAngles));
+		LineRenderer line = o.GetComponent<LineRenderer>();
+		if (line != null) s.Add("line " + line.positionCount + " points" + (line.positionCount > 0 ? " " + Val(line.GetPosition(0)) + " .. " + Val(line.GetPosition(line.positionCount - 1)) : "") + (line.enabled ? ", on" : ", off"));
+		ParticleSystem ps = o.GetComponent<ParticleSystem>();
+		if (ps != null) s.Add("particles " + (ps.isPlaying ? "playing" : "stopped") + ", size " + Val(ps.startSize) + ", life " + Val(ps.startLifetime) + ", color " + ps.startColor);
+		AudioSource au = o.GetComponent<AudioSource>();
+		if (au != null && au.isPlaying) s.Add("sound " + au.clip.name + " at " + Val(o.transform.position));
+		Animation an = o.GetComponent<Animation>();
+		if (an != null) s.Add("animation " + (an.isPlaying ? "playing" : "stopped"));
+		SpriteRenderer sr = o.GetComponent<SpriteRenderer>();
+		if (sr != null && sr.color != Color.white) s.Add("sprite " + sr.color);
+		MeshRenderer mr = o.GetComponent<MeshRenderer>();
+		if (mr != null && mr.sharedMaterial != null) s.Add("mesh " + mr.sharedMaterial.GetColor("_Color"));
+		if (s.Count > 0) Console.WriteLine((o.transform.parent != null ? o.transform.parent.name + "/" : "") + o.name + ": " + string.Join("; ", s));
+	}
+
+	static string Val(object v)
+	{
+		if (v is float f) return ((float)Math.Round(f, 6) + 0f).ToString("G6", Inv); // no -0 or float dust
+		if (v is Vector2 v2) return "(" + Val(v2.x) + ", " + Val(v2.y) + ")";
+		if (v is Vector3 v3) return "(" + Val(v3.x) + ", " + Val(v3.y) + ", " + Val(v3.z) + ")";
+		if (v is Array a) return "[" + (a.Length < 2 ? string.Join("", a.Cast<object>().Select(Val)) : a.Length + ": " + Val(a.GetValue(0)) + " .. " + Val(a.GetValue(a.Length - 1))) + "]";
+		return v is UnityEngine.Object u ? (u == null ? "none" : u.name) : Convert.ToString(v, Inv);
 	}
 
 	static object Member(object o, string name)

@@ -12,6 +12,7 @@ public static class Scenes
 		Host.RegisterScene("UnityAdsShow", UnityAdsShowScene.Build);
 		Host.RegisterScene("Level 01", Level01Scene.Build);
 		Host.RegisterScene("HorizontalScrollSnap", HorizontalScrollSnapScene.Build);
+		Host.RegisterScene("TraceShot", TraceShotScene.Build);
 		// Scenes the code names that have no script here: registered empty.
 		foreach (string name in new[] { "SplashScene", "LevelScene", "RateScene" })
 			Host.RegisterScene(name, () => { });

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: rendering (Camera, Renderer, SpriteRenderer, Sprite, Texture2D, Shader, Material, LineRenderer, GL, Gizmos); keeps what it is told, draws nothing.
+// Stand-in for the Unity engine: rendering (Camera, Renderer, MeshRenderer, SpriteRenderer, Sprite, Texture2D, Shader, Material, LineRenderer, GL, Gizmos); keeps what it is told, draws nothing.
 using System;
 using System.Collections.Generic;
 
@@ -49,6 +49,8 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
     }
+
+    public class MeshRenderer : Renderer { }
 
     public class Sprite : Object { }
 
