@@ -153,7 +153,8 @@ public static class Program
 			else if (tg != null) Console.WriteLine(o.name + ": " + (tg.isOn ? "on" : "off"));
 			else if (sl != null) Console.WriteLine(o.name + ": " + sl.value.ToString("F2", Inv));
 			else if (item != null) Console.WriteLine(o.name + ": " + Member(item, "SlotName") + " cell " + Member(item, "IndexX") + "," + Member(item, "IndexY"));
-			else if (enemy != null) Console.WriteLine(o.name + ": health " + Convert.ToSingle(Member(enemy, "HealthCurrent")).ToString("0.0##", Inv));
+			else if (enemy != null) Console.WriteLine(o.name + ": health " + Convert.ToSingle(Member(enemy, "HealthCurrent")).ToString("0.0##", Inv)
+				+ (Camera.main != null ? " at screen " + Screen(o.transform.position) : "")); // where to aim a strike
 			else if (o.transform.parent != null && o.transform.parent.GetComponent<Camera>() != null) Console.WriteLine(o.name + ": at " + o.transform.localPosition); // HUD on the camera
 			else Visible(o);
 			if (o == ComponentScene.Root) // a lone component: its transform and inspector numbers, vectors and arrays
@@ -198,6 +199,12 @@ public static class Program
 		if (v is Vector3 v3) return "(" + Val(v3.x) + ", " + Val(v3.y) + ", " + Val(v3.z) + ")";
 		if (v is Array a) return "[" + (a.Length < 2 ? string.Join("", a.Cast<object>().Select(Val)) : a.Length + ": " + Val(a.GetValue(0)) + " .. " + Val(a.GetValue(a.Length - 1))) + "]";
 		return v is UnityEngine.Object u ? (u == null ? "none" : u.name) : Convert.ToString(v, Inv);
+	}
+
+	static string Screen(Vector3 world)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		return Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.y);
 	}
 
 	static object Member(object o, string name)
