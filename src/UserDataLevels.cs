@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
 
-// Запись по уровням, хранится в PlayerPrefs "UserDataLevels" (JSON)
+// Запись по уровням, хранится в PlayerPrefs "UserDataLevels" (JSON); полей пока никто не читает
 [Serializable]
 public class UserDataLevels
 {
-    public List<string> CompleteLevels = new List<string>();
 }

@@ -6,31 +6,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // Camera, effects and sound as the player shows them: alone as one-component scenes, or in "Level 01".
-public class EffectsTests : IDisposable
+public class EffectsTests : SceneTest
 {
-    readonly TextWriter oldOut = Console.Out;
-
-    public EffectsTests()
-    {
-        Host.Reset();
-        Console.SetOut(new StringWriter());
-    }
-
-    public void Dispose()
-    {
-        Host.Reset();
-        Console.SetOut(oldOut);
-    }
-
-    static GameObject Find(string name) => Host.SceneObjects().Find(g => g.name == name);
-    static T[] All<T>() => Host.SceneObjects().SelectMany(g => g.GetComponents<T>()).ToArray();
-
-    static void Load(string scene)
-    {
-        Scenes.RegisterAll();
-        SceneManager.LoadScene(scene);
-        Host.Frame();
-    }
 
     static void Mouse(float x, float y, float wait)
     {

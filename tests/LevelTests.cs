@@ -8,34 +8,12 @@ using EngineDefine;
 using Xunit;
 
 // "Level 01" as the player builds it: engines, enemies on the paths, towers and their shells.
-public class LevelTests : IDisposable
+public class LevelTests : SceneTest
 {
-    readonly TextWriter oldOut = Console.Out;
-    readonly StringWriter log = new StringWriter();
-
-    public LevelTests()
-    {
-        Host.Reset();
-        Console.SetOut(log);
-    }
-
-    public void Dispose()
-    {
-        Host.Reset();
-        Console.SetOut(oldOut);
-    }
-
     static EngineLevel L => Managers.engineLevel;
-    static GameObject Find(string name) => Host.SceneObjects().Find(g => g.name == name);
-    static UnitEnemy Enemy(int n) => Find("Enemy" + n)?.GetComponent<UnitEnemy>();
     static Tower Tower(string name) => Find(name).GetComponent<Tower>();
 
-    static void Load()
-    {
-        Scenes.RegisterAll();
-        SceneManager.LoadScene("Level 01");
-        Host.Frame();
-    }
+    static void Load() { Load("Level 01"); }
 
     static void Started()
     {

@@ -7,25 +7,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // Strikes in "Level 01": a strike button arms, a release on the map panel launches at that point.
-public class StrikeTests : IDisposable
+public class StrikeTests : SceneTest
 {
-    readonly TextWriter oldOut = Console.Out;
-
-    public StrikeTests()
-    {
-        Host.Reset();
-        Console.SetOut(new StringWriter());
-    }
-
-    public void Dispose()
-    {
-        Host.Reset();
-        Console.SetOut(oldOut);
-    }
-
-    static GameObject Find(string name) => Host.SceneObjects().Find(g => g.name == name);
-    static UnitEnemy Enemy(int n) => Find("Enemy" + n)?.GetComponent<UnitEnemy>();
-    static T[] All<T>() => Host.SceneObjects().SelectMany(g => g.GetComponents<T>()).ToArray();
     static void Tap(string name, Vector2 at) { PointerInput.Press(Find(name), at); PointerInput.Release(Find(name), at); }
     static Vector2 Screen(Vector2 world) => Camera.main.WorldToScreenPoint(world);
 
@@ -34,9 +17,7 @@ public class StrikeTests : IDisposable
     // The level with its towers held, after every enemy has set out
     static void Level()
     {
-        Scenes.RegisterAll();
-        SceneManager.LoadScene("Level 01");
-        Host.Frame();
+        Load("Level 01");
         Find("TowerMissile").GetComponent<Tower>().status = UnitStatus.Remove;
         Find("TowerMortal").GetComponent<Tower>().status = UnitStatus.Remove;
         for (int i = 0; i < 1200 && All<UnitEnemy>().Any(e => e.status != UnitStatus.Working); i++) Host.Frame();
