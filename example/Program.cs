@@ -147,13 +147,13 @@ public static class Program
 			Text text = o.GetComponent<Text>();
 			Toggle tg = o.GetComponent<Toggle>();
 			Slider sl = o.GetComponent<Slider>();
-			Component enemy = o.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == "UnitEnemy");
-			Component item = o.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == "ItemInventory");
+			UnitEnemy enemy = o.GetComponent<UnitEnemy>();
+			ItemInventory item = o.GetComponent<ItemInventory>();
 			if (text != null) Console.WriteLine(o.name + ": \"" + (text.text ?? "").Replace("\n", "\\n") + "\"");
 			else if (tg != null) Console.WriteLine(o.name + ": " + (tg.isOn ? "on" : "off"));
 			else if (sl != null) Console.WriteLine(o.name + ": " + sl.value.ToString("F2", Inv));
-			else if (item != null) Console.WriteLine(o.name + ": " + Member(item, "SlotName") + " cell " + Member(item, "IndexX") + "," + Member(item, "IndexY"));
-			else if (enemy != null) Console.WriteLine(o.name + ": health " + Convert.ToSingle(Member(enemy, "HealthCurrent")).ToString("0.0##", Inv)
+			else if (item != null) Console.WriteLine(o.name + ": " + item.SlotName + " cell " + item.IndexX + "," + item.IndexY);
+			else if (enemy != null) Console.WriteLine(o.name + ": health " + enemy.HealthCurrent.ToString("0.0##", Inv)
 				+ (Camera.main != null ? " at screen " + Screen(o.transform.position) : "")); // where to aim a strike
 			else if (o.transform.parent != null && o.transform.parent.GetComponent<Camera>() != null) Console.WriteLine(o.name + ": at " + o.transform.localPosition); // HUD on the camera
 			else Visible(o);
@@ -205,13 +205,5 @@ public static class Program
 	{
 		Vector3 p = Camera.main.WorldToScreenPoint(world);
 		return Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.y);
-	}
-
-	static object Member(object o, string name)
-	{
-		Type t = o.GetType();
-		const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-		FieldInfo f = t.GetField(name, all);
-		return f != null ? f.GetValue(o) : t.GetProperty(name, all).GetValue(o);
 	}
 }
