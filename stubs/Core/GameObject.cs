@@ -40,6 +40,7 @@ namespace UnityEngine
             Serializer.Init(c);
             comps.Add(c);
             if (c is Behaviour b) Life.Refresh(b);
+            else if (c is ParticleSystem p) p.Activate(Life.suspend == 0 && activeInHierarchy && !IsAsset);
             return c;
         }
 
@@ -91,7 +92,9 @@ namespace UnityEngine
         }
         internal static void Tree(GameObject g)
         {
-            foreach (var c in g.comps.ToArray()) if (c is Behaviour b) Refresh(b);
+            foreach (var c in g.comps.ToArray())
+                if (c is Behaviour b) Refresh(b);
+                else if (c is ParticleSystem p) p.Activate(suspend == 0 && g.activeInHierarchy && !g.IsAsset);
             foreach (var t in g.transform.children.ToArray()) Tree(t.gameObject);
         }
     }

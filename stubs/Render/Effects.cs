@@ -7,8 +7,11 @@ namespace UnityEngine
         public Color startColor = Color.white;
         public int maxParticles = 1000;
         [SerializeField] MinMaxCurve m_Rate = 10f;
-        [System.NonSerialized] bool playing;
+        public bool playOnAwake = true;
+        [System.NonSerialized] bool playing, wasOn;
         public bool isPlaying => playing;
+        /// Play on Awake: the system starts as its object becomes active in the scene.
+        internal void Activate(bool on) { if (on && !wasOn && playOnAwake) playing = true; wasOn = on; }
         public bool isStopped => !playing;
         public void Play() => playing = true;
         public void Stop() => playing = false;
