@@ -21,7 +21,7 @@ public static class MessengerInternal
         Delegate d;
         if (Dictionary_EventTable.TryGetValue(eventType, out d) && d != null && d.GetType() != handler.GetType())
         {
-            throw new ListenerException(string.Format("Attempting to add listener with inconsistent signature for event type {0}. Current listeners have type {1} and listener being added has type {2}", eventType, d.GetType().Name, handler.GetType().Name));
+            throw new ListenerException(string.Format("Event {0} takes handlers of type {1}; a handler of type {2} cannot join them.", eventType, d.GetType().Name, handler.GetType().Name));
         }
         Dictionary_EventTable[eventType] = Delegate.Combine(d, handler);
     }
@@ -46,7 +46,7 @@ public static class MessengerInternal
             }
             catch (InvalidCastException)
             {
-                throw new BroadcastException(string.Format("Broadcasting message {0} but listeners have a different signature than the broadcaster.", eventType));
+                throw new BroadcastException(string.Format("Event {0} was sent with arguments its handlers do not take.", eventType));
             }
         }
         return new T[0];
@@ -57,7 +57,7 @@ public static class MessengerInternal
     {
         if (mode == MessengerMode.REQUIRE_LISTENER && !Dictionary_EventTable.ContainsKey(eventType))
         {
-            throw new BroadcastException(string.Format("Broadcasting message {0} but no listener found.", eventType));
+            throw new BroadcastException(string.Format("Event {0} must be handled, and nothing handles it.", eventType));
         }
     }
 

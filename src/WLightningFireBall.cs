@@ -223,7 +223,8 @@ public class WLightningFireBall : Weapon
     if (status == UnitStatus.Finish)
     {
       status = UnitStatus.Remove;
-      // Sound and beams are stopped before removal so they don't outlive the weapon.
+      // Both coroutines, the sound and the beams are stopped before removal so they don't outlive the weapon.
+      StopAllCoroutines();
       StopLightning();
       RemoveWeapon(true);
     }

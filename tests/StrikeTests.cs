@@ -123,7 +123,13 @@ public class StrikeTests : SceneTest
             Assert.Equal(10 * weight[i] / weight.Sum(), health[i] - enemies[i].HealthCurrent, 3);
         Assert.All(ball.lightningEffects, l => Assert.True(l.isTarget));
 
-        Host.Wait(7.5f);
+        // Its life ends in a blast; nothing strikes after it, no beam stays on
+        for (int i = 0; i < 600 && ball.status != UnitStatus.Remove; i++) Host.Frame();
+        float[] blasted = enemies.Select(e => e.HealthCurrent).ToArray();
+        Host.Frame(); Host.Frame();
+        Assert.All(ball.lightningEffects, l => Assert.False(l.GetComponent<LineRenderer>().enabled));
+        Host.Wait(1f);
+        Assert.Equal(blasted, enemies.Select(e => e.HealthCurrent).ToArray());
         Assert.DoesNotContain(ball, Managers.engineTower.TowerList);
         Assert.False(MessengerInternal.Dictionary_EventTable.ContainsKey("TOWER_BASE_RADIUS"));
     }

@@ -81,6 +81,7 @@ namespace UnityEngine
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
             return Coroutines.Start(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
         }
+        public void StopAllCoroutines() => Coroutines.StopAll(this);
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
