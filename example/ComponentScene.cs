@@ -8,7 +8,7 @@ using StbImageSharp;
 
 // A script dropped on an empty object and Play pressed: one object carrying the component,
 // its unset component fields (and empty component lists) filled with child objects, its Texture2D
-// fields read from a PNG, Material fields a plain material; a script with OnPostRender sits on a camera.
+// fields read from a PNG, Material fields a plain material, AudioSource fields a clip; a script with OnPostRender sits on a camera.
 public static class ComponentScene
 {
 	public static GameObject Root;
@@ -36,6 +36,11 @@ public static class ComponentScene
 				GameObject child = new GameObject(f.Name);
 				child.transform.SetParent(Root.transform);
 				f.SetValue(c, f.FieldType == typeof(Transform) ? child.transform : child.AddComponent(f.FieldType));
+				if (f.GetValue(c) is AudioSource au) // a sound: a one-second clip named after the field, through the game's sound group
+				{
+					au.clip = AudioClip.Create(f.Name, 44100, 1, 44100, false);
+					au.outputAudioMixerGroup = Prefabs.SoundGroup();
+				}
 			}
 			else if (f.FieldType == typeof(Texture2D) && texturePath != null)
 				f.SetValue(c, LoadTexture(texturePath));

@@ -165,6 +165,7 @@ public static class Level01Scene
         w.particleFlameRenderer = w.particleFlame.gameObject.AddComponent<ParticleSystemRenderer>();
         w.sndFXFire = Child("sndFXFire", prefab).AddComponent<AudioSource>();
         w.sndFXExplosion = Child("sndFXExplosion", prefab).AddComponent<AudioSource>();
+        w.sndFXFire.outputAudioMixerGroup = w.sndFXExplosion.outputAudioMixerGroup = Prefabs.SoundGroup();
         w.soundLaunch = new[] { Clip(name + "Launch", 0.4f) };
         w.soundExplode = new[] { Clip(name + "Explode", 0.8f) };
         return w;

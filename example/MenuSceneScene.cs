@@ -22,6 +22,7 @@ public static class MenuSceneScene
         m.RingTransform.gameObject.AddComponent<Image>();
         m.AudioSourceButtonUI = new GameObject("AudioSourceButtonUI").AddComponent<AudioSource>();
         m.AudioSourceButtonUI.clip = AudioClip.Create("ButtonClick", 4410, 1, 44100, false); // blank 0.1 s click
+        m.AudioSourceButtonUI.outputAudioMixerGroup = Prefabs.SoundGroup();
 
         // Root menu
         m.label_StartGame = Label("label_StartGame", Btn("ButtonClick_StartLevelScene", main, m.ButtonClick_StartLevelScene));

@@ -1,13 +1,22 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.Audio;
 
 // Shared prefabs of the player's scenes (assets: built once, rebuilt after Host.Reset destroyed them).
 public static class Prefabs
 {
 	static GameObject dataManager;
+	static AudioMixerGroup soundGroup;
 
-	// The DataManager prefab: tag "DataManager", one TextAsset per Assets/Languages/*.xml, music and UI sound sources.
+	// The audio mixer asset's group that every sound but the music plays through, its volume exposed as "SoundVolume"
+	public static AudioMixerGroup SoundGroup()
+	{
+		if (soundGroup == null) soundGroup = new AudioMixerGroup { name = "Sound", audioMixer = new AudioMixer { name = "AudioMixer" }, volumeParameter = "SoundVolume" };
+		return soundGroup;
+	}
+
+	// The DataManager prefab: tag "DataManager", one TextAsset per Assets/Languages/*.xml, the music and the mixer.
 	public static GameObject DataManager()
 	{
 		if (dataManager != null) return dataManager;
@@ -19,7 +28,7 @@ public static class Prefabs
 		Array.Sort(files, StringComparer.Ordinal);
 		dm.xmlLanguage = Array.ConvertAll(files, TextAsset.FromFile);
 		dm.AudioSourceMusic = Source("MenuMusic", 120f, true);
-		dm.AudioSourceSound = Source("ButtonClick", 0.2f, false);
+		dm.audioMixer = SoundGroup().audioMixer;
 		return dataManager;
 	}
 

@@ -182,7 +182,7 @@ public static class Program
 		ParticleSystem ps = o.GetComponent<ParticleSystem>();
 		if (ps != null) s.Add("particles " + (ps.isPlaying ? "playing" : "stopped") + ", size " + Val(ps.startSize) + ", life " + Val(ps.startLifetime) + ", color " + ps.startColor);
 		AudioSource au = o.GetComponent<AudioSource>();
-		if (au != null && au.isPlaying) s.Add("sound " + au.clip.name + " at " + Val(o.transform.position));
+		if (au != null && au.isPlaying) s.Add("sound " + au.clip.name + " at " + Val(o.transform.position) + ", volume " + Val(au.heardVolume));
 		Animation an = o.GetComponent<Animation>();
 		if (an != null) s.Add("animation " + (an.isPlaying ? "playing" : "stopped"));
 		SpriteRenderer sr = o.GetComponent<SpriteRenderer>();

@@ -41,6 +41,7 @@ public static class StrikeScenePart
             fireBall.lightningEffects[i] = beam.AddComponent<LightningRenderer>();
         }
         fireBall.sndLightningFire = fireBall.sndFXFire.gameObject.AddComponent<AudioSource>();
+        fireBall.sndLightningFire.outputAudioMixerGroup = Prefabs.SoundGroup();
         Strike(fireBall, Vector2.zero, "Power=30;FireRadiusWeapon=3;DamageCountTargets=3;LightningPower=10;LightningLifeTime=6;" +
             "LightningDelayMoving=1;LightningFireReload=0.5;WeaponVelosity=1;DispersionWeaponVelosity=0.5;ArmorDestructionForce=0");
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.Advertisements;
@@ -21,9 +22,9 @@ public class DataManager : MonoBehaviour
     public TextAsset[] xmlLanguage;
     public Dictionary<string, string> Dictionary_Languages = new Dictionary<string, string>();
 
-    // Свои источники звука: музыка меню и звуки интерфейса
+    // Музыка меню; звуки игры идут через группу микшера, громкость - параметр SoundVolume (дБ)
     public AudioSource AudioSourceMusic;
-    public AudioSource AudioSourceSound;
+    public AudioMixer audioMixer;
     const float FadeTime = 0.5f; // секунды перехода
 
     public UserData UserData = new UserData();
@@ -269,7 +270,7 @@ public class DataManager : MonoBehaviour
         if (!string.IsNullOrEmpty(sceneName)) SceneManager.LoadScene(sceneName);
     }
 
-    public void SetSoundVolume(float volume) { if (AudioSourceSound != null) AudioSourceSound.volume = volume; }
+    public void SetSoundVolume(float volume) { if (audioMixer != null) audioMixer.SetFloat("SoundVolume", Mathf.Log10(Mathf.Max(volume, 0.0001f)) * 20f); }
     public void SetMusicVolume(float volume) { if (AudioSourceMusic != null) AudioSourceMusic.volume = volume; }
 
     public void FadeOutMusic() { StartCoroutine(cFadeOutMusic()); }

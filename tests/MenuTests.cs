@@ -100,6 +100,23 @@ public class MenuTests : MenuTestBase
         Assert.False(Saved.DamageLog);
     }
 
+    // The Sound slider's volume reaches the level's sounds through the mixer; the music keeps its own
+    [Fact]
+    public void SoundVolumeSetInTheMenuReachesTheLevelsSoundsNotTheMusic()
+    {
+        Host.Reset();
+        Open("MenuScene");
+        Get<Slider>("SliderSound").value = 0.3f;
+        Scenes.RegisterAll(); // the level itself
+        SceneManager.LoadScene("Level 01");
+        AudioSource launch = null;
+        for (int i = 0; i < 600 && launch == null; i++, Host.Frame())
+            foreach (Weapon w in UnityEngine.Object.FindObjectsOfType<Weapon>())
+                if (w.sndFXFire.isPlaying) launch = w.sndFXFire;
+        Assert.Equal(0.3f, launch.heardVolume, 4);
+        Assert.Equal(1f, Data.AudioSourceMusic.heardVolume);
+    }
+
     [Fact]
     public void UnknownLanguageFallsBackToEnglish()
     {

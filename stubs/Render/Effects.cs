@@ -1,4 +1,8 @@
-// Stand-in for the Unity engine: particles, animation and sound (ParticleSystem, Animator, Animation, AudioSource, AudioClip); keeps state, plays nothing.
+// Stand-in for the Unity engine: particles, animation and sound (ParticleSystem, Animator, Animation, AudioSource, AudioClip,
+// AudioMixer); keeps state, plays nothing.
+using System.Collections.Generic;
+using UnityEngine.Audio;
+
 namespace UnityEngine
 {
     public class ParticleSystem : Component
@@ -59,6 +63,9 @@ namespace UnityEngine
         public bool isPlaying => start >= 0 && clip != null && isActiveAndEnabled && (loop || Time.time - start < clip.length);
         public void Play() { if (clip != null) start = Time.time; }
         public void Stop() => start = -1f;
+        public AudioMixerGroup outputAudioMixerGroup;
+        /// What the speakers would play it at: its volume times its mixer group's.
+        public float heardVolume => volume * (outputAudioMixerGroup != null ? outputAudioMixerGroup.volume : 1f);
     }
 
     public class AudioClip : Object
@@ -66,5 +73,23 @@ namespace UnityEngine
         public float length { get; private set; }
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
             new AudioClip { name = name, length = (float)lengthSamples / frequency };
+    }
+}
+
+namespace UnityEngine.Audio
+{
+    /// A mixer asset: its exposed parameters by name (a group's volume in dB).
+    public class AudioMixer : Object
+    {
+        internal readonly Dictionary<string, float> Dictionary_Parameter = new Dictionary<string, float>();
+        public bool SetFloat(string name, float value) { Dictionary_Parameter[name] = value; return true; }
+    }
+
+    /// A group of a mixer; volumeParameter is the name its mixer exposes the group's volume under.
+    public class AudioMixerGroup : Object
+    {
+        public AudioMixer audioMixer;
+        public string volumeParameter;
+        internal float volume => audioMixer.Dictionary_Parameter.TryGetValue(volumeParameter, out float dB) ? Mathf.Pow(10f, dB / 20f) : 1f;
     }
 }
