@@ -67,9 +67,9 @@ public static class Program
 
 	static void Run(string[] w)
 	{
-		int n = Array.IndexOf(new[] { "show", "wait", "key", "move", "click", "slide", "call", "press", "release", "drop" }, w[0]);
+		int n = Array.IndexOf(new[] { "show", "wait", "key", "move", "click", "slide", "call", "press", "release", "drop", "set" }, w[0]);
 		if (n < 0) throw new Exception("unknown command");
-		if (w.Length < new[] { 1, 2, 2, 3, 2, 3, 3, 4, 4, 4 }[n]) throw new Exception("missing argument");
+		if (w.Length < new[] { 1, 2, 2, 3, 2, 3, 3, 4, 4, 4, 4 }[n]) throw new Exception("missing argument");
 		GameObject go = n < 4 ? null : Find(w[1]);
 		switch (w[0])
 		{
@@ -83,6 +83,7 @@ public static class Program
 				Host.KeyDown(k); Host.Frame(); Host.KeyUp(k); break;
 			case "press": case "release": case "drop": Pointer(go, w[0], new Vector2(F(w[2]), F(w[3]))); break;
 			case "call": Call(go, w[2], w.Skip(3).ToArray()); break;
+			case "set": Set(go, w[2], w[3]); break;
 			default: Show(); break;
 		}
 	}
@@ -123,17 +124,33 @@ public static class Program
 				catch { continue; }
 				object r = m.Invoke(c, a);
 				if (r is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
+				else if (m.ReturnType != typeof(void)) Console.WriteLine("= " + Val(r));
 				return;
 			}
 		throw new Exception("no method " + method + " on " + go.name + " taking " + string.Join(" ", args));
 	}
 
-	// A number, word or true/false; "x,y[,z]" a vector; an object's name its component; a word a one-second clip (no sound files here)
+	// As the inspector in play mode: a public field or property of the first component that has it
+	static void Set(GameObject go, string member, string value)
+	{
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			FieldInfo f = c.GetType().GetField(member);
+			PropertyInfo p = c.GetType().GetProperty(member);
+			if (f != null) { f.SetValue(c, Arg(f.FieldType, value)); return; }
+			if (p != null && p.CanWrite) { p.SetValue(c, Arg(p.PropertyType, value)); return; }
+		}
+		throw new Exception("no member " + member + " on " + go.name);
+	}
+
+	// A number, word or true/false; "x,y[,z]" a vector, "r,g,b[,a]" a colour; an object's name its component, none no object; a word a one-second clip (no sound files here)
 	static object Arg(Type t, string s)
 	{
+		if (s == "none" && typeof(UnityEngine.Object).IsAssignableFrom(t)) return null;
 		if (t == typeof(string)) return s;
 		if (t.IsEnum) return Enum.Parse(t, s, true);
 		if (t == typeof(Vector3) || t == typeof(Vector2)) { float[] v = s.Split(',').Select(F).ToArray(); return t == typeof(Vector2) ? new Vector2(v[0], v[1]) : (object)new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0); }
+		if (t == typeof(Color)) { float[] c = s.Split(',').Select(F).ToArray(); return new Color(c[0], c[1], c[2], c.Length > 3 ? c[3] : 1); }
 		if (typeof(Component).IsAssignableFrom(t)) return Find(s).GetComponent(t) ?? throw new Exception("no " + t.Name + " on " + s);
 		if (t == typeof(AudioClip)) return AudioClip.Create(s, 44100, 1, 44100, false);
 		return Convert.ChangeType(s, t, Inv);
@@ -141,6 +158,7 @@ public static class Program
 
 	static void Show()
 	{
+		Console.WriteLine("frame cap " + Application.targetFrameRate + ", time scale " + Val(Time.timeScale));
 		foreach (GameObject o in Host.SceneObjects())
 		{
 			if (o == null || !o.activeInHierarchy) continue;
@@ -149,7 +167,9 @@ public static class Program
 			Slider sl = o.GetComponent<Slider>();
 			UnitEnemy enemy = o.GetComponent<UnitEnemy>();
 			ItemInventory item = o.GetComponent<ItemInventory>();
-			if (text != null) Console.WriteLine(o.name + ": \"" + (text.text ?? "").Replace("\n", "\\n") + "\"");
+			Shadow[] shadows = o.GetComponents<Shadow>();
+			if (text != null) Console.WriteLine(o.name + ": \"" + (text.text ?? "").Replace("\n", "\\n").Replace("\r", "\\r") + "\""
+				+ (Drawn(text) != Color.white ? ", color " + Drawn(text) : "") + (shadows.Length > 0 && shadows.All(x => !x.enabled) ? " (no shadow)" : ""));
 			else if (tg != null) Console.WriteLine(o.name + ": " + (tg.isOn ? "on" : "off"));
 			else if (sl != null) Console.WriteLine(o.name + ": " + sl.value.ToString("F2", Inv));
 			else if (item != null) Console.WriteLine(o.name + ": " + item.SlotName + " cell " + item.IndexX + "," + item.IndexY);
@@ -181,6 +201,11 @@ public static class Program
 		if (line != null) s.Add("line " + line.positionCount + " points" + (line.positionCount > 0 ? " " + Val(line.GetPosition(0)) + " .. " + Val(line.GetPosition(line.positionCount - 1)) : "") + (line.enabled ? ", on" : ", off"));
 		ParticleSystem ps = o.GetComponent<ParticleSystem>();
 		if (ps != null) s.Add("particles " + (ps.isPlaying ? "playing" : "stopped") + ", size " + Val(ps.startSize) + ", life " + Val(ps.startLifetime) + ", color " + ps.startColor);
+		Image img = o.GetComponent<Image>();
+		if (img != null && Drawn(img) != Color.white) s.Add("image " + Drawn(img));
+		if (o.transform.localScale != Vector3.one) s.Add("scale " + Val(o.transform.localScale));
+		Animator at = o.GetComponent<Animator>();
+		if (at != null && at.lastTrigger != null) s.Add("trigger " + at.lastTrigger);
 		AudioSource au = o.GetComponent<AudioSource>();
 		if (au != null && au.isPlaying) s.Add("sound " + au.clip.name + " at " + Val(o.transform.position) + ", volume " + Val(au.heardVolume));
 		Animation an = o.GetComponent<Animation>();
@@ -191,6 +216,9 @@ public static class Program
 		if (mr != null && mr.sharedMaterial != null) s.Add("mesh " + mr.sharedMaterial.GetColor("_Color"));
 		if (s.Count > 0) Console.WriteLine((o.transform.parent != null ? o.transform.parent.name + "/" : "") + o.name + ": " + string.Join("; ", s));
 	}
+
+	// A UI graphic as drawn: its color times the tint CrossFadeColor tweens
+	static Color Drawn(Graphic g) => g.color * g.canvasRenderer.GetColor();
 
 	static string Val(object v)
 	{

@@ -32,11 +32,11 @@ namespace UnityEngine
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
     }
 
-    /// Unity's xorshift128 generator: seeded, so a run is repeatable.
+    /// Unity's xorshift128 generator: a new seed each run, as at Unity's start-up; InitState (and Host.Reset) repeats a run.
     public static class Random
     {
         static uint s0, s1, s2, s3;
-        static Random() => InitState(0);
+        static Random() => InitState(Environment.TickCount);
         public static void InitState(int seed)
         {
             s0 = (uint)seed; s1 = s0 * 1812433253u + 1; s2 = s1 * 1812433253u + 1; s3 = s2 * 1812433253u + 1;

@@ -1,5 +1,5 @@
 // Stand-in for the sign-in service (Google Play Games and Unity's Social): sign-in succeeds with a local profile,
-// leaderboards are printed, cloud saves are accepted; answers come a frame later.
+// leaderboards are printed, cloud saves are accepted and printed; answers come a frame later.
 using System;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
@@ -54,7 +54,7 @@ namespace GooglePlayGames
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback) =>
             ServiceStandIn.Later(() => callback(ServiceStandIn.I.signedIn ? SavedGameRequestStatus.Success : SavedGameRequestStatus.AuthenticationError, new Meta { Filename = filename }));
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback) =>
-            ServiceStandIn.Later(() => callback(SavedGameRequestStatus.Success, metadata));
+            ServiceStandIn.Later(() => { Console.WriteLine("[Cloud] " + metadata.Filename + " saved, " + updatedBinaryData.Length + " bytes"); callback(SavedGameRequestStatus.Success, metadata); });
     }
 }
 
