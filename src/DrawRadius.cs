@@ -66,7 +66,7 @@ public class DrawRadius : MonoBehaviour {
 			alpha = i/maxAccuracy;
 			alpha_m = alpha_m - 2.0f*Mathf.PI / maxAccuracy;
 			
-			GL.Color(new Color(colorR,colorG,colorB,100f));					
+			GL.Color(new Color(colorR/255f,colorG/255f,colorB/255f,100f/255f));					
 			
 			x2 = x1 + raiusX2*Mathf.Cos(alpha_m);
 			y2 = y1 + raiusX2*Mathf.Sin(alpha_m);

@@ -373,8 +373,8 @@ public class InventoryManager : MonoBehaviour {
         foreach (string xmlFilePath in files) {
             XmlDocument doc = new XmlDocument();  
         
-            FileStream fileStream = new FileStream(xmlFilePath, FileMode.Open);  
-            XmlReader reader = XmlReader.Create(fileStream);  
+            using FileStream fileStream = new FileStream(xmlFilePath, FileMode.Open);  
+            using XmlReader reader = XmlReader.Create(fileStream);  
             doc.Load(reader);
 
             // Найдем все элементы с тегом ITEM_TAG

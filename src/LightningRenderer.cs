@@ -232,8 +232,8 @@ public class LightningRenderer: MonoBehaviour {
 			tempY += LengthY;
 			tempX += LenghtX;
 			float modTempX, modTempY;
-			modTempX = tempY + LengthY_Ortogonal * LightningArray[numPoint];
-			modTempY = tempX + LengthX_Ortogonal * LightningArray[numPoint];
+			modTempX = tempY + LengthY_Ortogonal * LightningArray[numPoint+1];
+			modTempY = tempX + LengthX_Ortogonal * LightningArray[numPoint+1];
 
 			Vector3 newPos=new Vector3(startPoint.x + modTempX,startPoint.y + modTempY,0);
 

@@ -10,8 +10,8 @@ public class MoveCamera : MonoBehaviour
 
     //---------------------------------------------
     private Transform myTransform;
-    // размер шага перемещения камеры
-    private float Velosity = 0.000005f;
+    // world units the camera moves per pixel of drag
+    private float Velosity = 0.01f;
 
     //---------------------------------------------
     // позиция камеры
@@ -70,14 +70,13 @@ public class MoveCamera : MonoBehaviour
                 // Вычисляем величину смещения
                 float distance = Vector3.Distance(screenpos, mousePos);
                 float dx = 0; float dy = 0;
-                // Avoids dividing by zero when the mouse has not moved since the last step.
+                // Moves only when the mouse has moved since the last step.
                 if (distance != 0)
                 {
-                    // Dividing by the distance gives a unit direction, so each step moves exactly
-                    // 0.000005 units whatever the drag speed. For a difference of (30,40):
-                    // distance 50, dx 0.000003, dy 0.000004. The camera z is reset to 0.
-                    dx = (difference.x * Velosity) / distance;
-                    dy = (difference.y * Velosity) / distance;
+                    // The camera moves with the drag: a difference of (30,40) moves it (0.3,0.4).
+                    // The camera z is reset to 0.
+                    dx = difference.x * Velosity;
+                    dy = difference.y * Velosity;
                 }
                 else
                 {
@@ -103,9 +102,10 @@ public class MoveCamera : MonoBehaviour
         }
 
         // если оторвали кнопку мыши
-        if (Input.GetMouseButtonUp(0))
+        if (!Input.GetMouseButton(0))
         {
-            // Releasing the button makes the next press start from fresh.
+            // Releasing the button makes the next press start from fresh, even when the release
+            // fell on a frame with no physics step.
             firstTap = true;
         }
     }

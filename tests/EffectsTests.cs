@@ -25,12 +25,12 @@ public class EffectsTests : SceneTest
         Transform move = ComponentScene.Build("MoveCamera", null).transform;
         Host.MouseButton(0, true);
         Mouse(100, 100, 0.1f);
-        Mouse(130, 140, 0.1f); // dragged (30, 40): one step of 0.000005 that way
-        Assert.Equal(3e-6f, move.position.x, 1e-9f);
-        Assert.Equal(4e-6f, move.position.y, 1e-9f);
+        Mouse(130, 140, 0.1f); // dragged (30, 40): the camera moves with it, 0.01 a pixel
+        Assert.Equal(0.3f, move.position.x, 1e-5f);
+        Assert.Equal(0.4f, move.position.y, 1e-5f);
         Host.MouseButton(0, false);
         Mouse(500, 500, 0.1f);
-        Assert.Equal(4e-6f, move.position.y, 1e-9f); // released: it stays
+        Assert.Equal(0.4f, move.position.y, 1e-5f); // released: it stays
 
         Transform sway = ComponentScene.Build("CameraEffectMouse", null).transform;
         Mouse(1280, 720, 2f); // top right corner: the whole range, 5° yaw and 3° pitch

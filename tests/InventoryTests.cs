@@ -64,6 +64,8 @@ public class InventoryTests : IDisposable
         Assert.Equal("Shield\r\nRarity: Epic", Item("Shield").LabelItem.text);
         Assert.Equal(new Vector2(64, 64), Item("Shield").GetComponent<RectTransform>().sizeDelta);
         Assert.Contains("кол-во предметов = 4", log.ToString());
+        foreach (string f in Directory.GetFiles(Path.Combine(tmp, "Scripts/Other/Inventory/xml/ItemsLibrary"), "*.xml"))
+            new FileStream(f, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose(); // the load closed each file
 
         Assert.True(M.RemoveItemFromSlot("Slot_Inventary", Item("Ring")));
         Assert.True(M.AddItemToSlot("Slot_Belt", Item("Ring")));
