@@ -54,12 +54,12 @@ public class HorizontalScrollSnap : MonoBehaviour, IEventSystemHandler, IDragHan
         // Entry i belongs to page i+1.
         for (int i = 0; i < Screens; i++)
         {
-            ScrollRectObject.horizontalNormalizedPosition = (float)i / (float)(Screens - 1);
+            ScrollRectObject.horizontalNormalizedPosition = (float)i / (Screens - 1);
             PositionsList.Add(ScreensContainer.localPosition);
         }
 
         // StartingScreen is 1-based: page 3 of 5 maps to 0.5.
-        ScrollRectObject.horizontalNormalizedPosition = (float)(StartingScreen - 1) / (float)(Screens - 1);
+        ScrollRectObject.horizontalNormalizedPosition = (float)(StartingScreen - 1) / (Screens - 1);
         TargetPosition = FindClosestFrom(ScreensContainer.localPosition, PositionsList);
     }
 

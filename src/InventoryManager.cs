@@ -58,13 +58,13 @@ public class InventoryManager : MonoBehaviour {
             // SizeX and SizeY are required. A missing key makes Init fail, and the slot is left
             // out. Non-numeric text makes Int32.Parse throw.
             if (Dictionary_Data.ContainsKey("SizeX")) {
-                SizeX = Int32.Parse((string)Dictionary_Data["SizeX"]);
+                SizeX = Int32.Parse(Dictionary_Data["SizeX"]);
             } else {
                 return false;
             }
 
             if (Dictionary_Data.ContainsKey("SizeY")) {
-                SizeY = Int32.Parse((string)Dictionary_Data["SizeY"]);
+                SizeY = Int32.Parse(Dictionary_Data["SizeY"]);
             } else {
                 return false;
             }

@@ -51,13 +51,13 @@ public class ItemInventory : MonoBehaviour {
         // SizeX and SizeY are the item's footprint in cells. Non-numeric text makes Int32.Parse
         // throw.
         if (Dictionary_Data.ContainsKey("SizeX")) {
-            SizeX = Int32.Parse((string)Dictionary_Data["SizeX"]);
+            SizeX = Int32.Parse(Dictionary_Data["SizeX"]);
         } else {
             return false;
         }
 
         if (Dictionary_Data.ContainsKey("SizeY")) {
-            SizeY = Int32.Parse((string)Dictionary_Data["SizeY"]);
+            SizeY = Int32.Parse(Dictionary_Data["SizeY"]);
         } else {
             return false;
         }

@@ -198,17 +198,17 @@ public class LightningRenderer: MonoBehaviour {
 
 		// LengthY is the x step and LenghtX the y step; the Ortogonal pair is that step turned 90°
 		// anticlockwise, e.g. (0,0) to (6.4,0): step (0.1,0), offset 3 lifts a point 0.3 in y.
-		float LengthY = (float)(endPoint.x - startPoint.x) / (float)LENGTH_LIGHTNING;
-		float LenghtX = (float)(endPoint.y - startPoint.y) / (float)LENGTH_LIGHTNING;
+		float LengthY = (endPoint.x - startPoint.x) / LENGTH_LIGHTNING;
+		float LenghtX = (endPoint.y - startPoint.y) / LENGTH_LIGHTNING;
 
 		float LengthY_Ortogonal = -LenghtX;
 		float LengthX_Ortogonal = LengthY;
 
 		// Update passes levelEnclosure 1 and CountLightning 1, so branches never start from there.
 		if (levelEnclosure < CountLightning) {
-			int CountLightningsNodes = (int)Random.Range(0, COUNT_NODES_POINT) + 1;
+			int CountLightningsNodes = Random.Range(0, COUNT_NODES_POINT) + 1;
 			for (int nodePointNumber = 0; nodePointNumber < CountLightningsNodes; nodePointNumber++) {
-				int randomPointLevel = (int)Random.Range(0, LENGTH_LIGHTNING - LENGTH_LIGHTNING / 4);
+				int randomPointLevel = Random.Range(0, LENGTH_LIGHTNING - LENGTH_LIGHTNING / 4);
 				int startLightnuingPointX = (int)(randomPointLevel * LengthY + LightningArray[randomPointLevel] * LengthY_Ortogonal + startPoint.x);
 				int startLightnuingPointY = (int)(randomPointLevel * LenghtX + LightningArray[randomPointLevel] * LengthX_Ortogonal + startPoint.y);
 				
@@ -219,7 +219,7 @@ public class LightningRenderer: MonoBehaviour {
 				tempFl = Random.Range(0, (int)tempFl) - tempFl / 2;
 				int endLightningPointX = (int)(endPoint.x + tempFl * LengthY_Ortogonal);
 				int endLightningPointY = (int)(endPoint.y + tempFl * LengthX_Ortogonal);
-				lightningDraw(new Vector2((float)startLightnuingPointX, (float)startLightnuingPointY), new Vector2((float)endLightningPointX, (float)endLightningPointY), levelEnclosure + 1, CountLightning, lineRenderer);
+				lightningDraw(new Vector2(startLightnuingPointX, startLightnuingPointY), new Vector2(endLightningPointX, endLightningPointY), levelEnclosure + 1, CountLightning, lineRenderer);
 			}
 		}
 		

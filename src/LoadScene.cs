@@ -137,7 +137,7 @@ public class LoadScene : MonoBehaviour
         float currentTimeleft = 0;
         float[] stepList = new float[rndStepPercent];
         // Evenly spaced fractions ending at exactly 1.0. With 11 steps they are 0, 0.1, ..., 1.0.
-        for (int i = 0; i < rndStepPercent; i++) { stepList[i] = ((float)i / (float)(rndStepPercent - 1)); }// RND step        
+        for (int i = 0; i < rndStepPercent; i++) { stepList[i] = ((float)i / (rndStepPercent - 1)); }// RND step        
         int indexStepList = 0;
         float progress = 0;
 

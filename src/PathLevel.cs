@@ -37,7 +37,7 @@ public class PathLevel : MonoBehaviour
         // Catmull-Rom: the end points only shape the curve, so four or more points are needed. Six
         // points give 3 sections, and t=0.5 gives section 1 with u=0.5.
         int numSections = points2D[indexArray].Length - 3;
-        int currPt = (int)System.Math.Floor((double)(t * numSections));
+        int currPt = (int)System.Math.Floor(t * numSections);
         // At t=1 the floor lands past the end. Clamping keeps section 2 with u=1, ending on point
         // 4.
         if (currPt > numSections - 1) currPt = numSections - 1;

@@ -23,7 +23,7 @@ public class TraceShot : MonoBehaviour {
         direction = 0f;
 
         // direction is zero here, so the shot always starts at 180 degrees.
-        myTransform.eulerAngles = new Vector3(0, 0, direction*(float)180 / Mathf.PI + 180);
+        myTransform.eulerAngles = new Vector3(0, 0, direction*180 / Mathf.PI + 180);
 	}
 
 	// Update is called once per frame
