@@ -249,11 +249,11 @@ public class InventoryManager : MonoBehaviour {
 
                     itemData.SlotName = slotName;
 
-                    RectTransform parentTransform = itemData.GetComponent<RectTransform>();
+                    RectTransform itemTransform = itemData.GetComponent<RectTransform>();
 
                     // Local position is the cell index times the icon size, e.g. IndexX 2 with
                     // IconWidth 32 gives x = 64. Y is not negated, so higher rows sit higher.
-                    parentTransform.localPosition = new Vector3(
+                    itemTransform.localPosition = new Vector3(
                         itemData.IndexX * itemData.IconWidth,
                         itemData.IndexY * itemData.IconHeight,
                         0

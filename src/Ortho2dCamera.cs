@@ -29,11 +29,11 @@ class Ortho2dCamera :MonoBehaviour
        {
              // orthographicSize is half the view height, so this gives one unit per pixel. Integer
              // division truncates: 1080 or 1081 pixels both give 540.
-             var distance = GetComponent<Camera>().pixelHeight / 2;
+             var halfHeight = GetComponent<Camera>().pixelHeight / 2;
  
  
-             if( distance != GetComponent<Camera>().orthographicSize )
-                  GetComponent<Camera>().orthographicSize = distance;       
+             if( halfHeight != GetComponent<Camera>().orthographicSize )
+                  GetComponent<Camera>().orthographicSize = halfHeight;       
  
        }
  

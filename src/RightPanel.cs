@@ -25,11 +25,9 @@ public class RightPanel : MonoBehaviour
 
         isEnable = true;
 
-        // Going by the code, width is the visible height in world units and height is the visible
-        // width.
-        float width = 2f * Camera.main.orthographicSize;            // Camera SIZE
-        float height = width * Camera.main.aspect;                  // Camera SIZE
-        float x = height / 2f - 3.2f;
+        float height = 2f * Camera.main.orthographicSize;           // Camera SIZE
+        float width = height * Camera.main.aspect;                  // Camera SIZE
+        float x = width / 2f - 3.2f;
 
         // Shown and hidden differ only in z (1 or -7).
         myTransform.localPosition = new Vector3(x, myTransform.localPosition.y, 1f);
@@ -44,9 +42,9 @@ public class RightPanel : MonoBehaviour
 
         isEnable = false;
 
-        float width = 2f * Camera.main.orthographicSize;            // Camera SIZE
-        float height = width * Camera.main.aspect;                  // Camera SIZE
-        float x = height / 2f - 3.2f;
+        float height = 2f * Camera.main.orthographicSize;           // Camera SIZE
+        float width = height * Camera.main.aspect;                  // Camera SIZE
+        float x = width / 2f - 3.2f;
 
         myTransform.localPosition = new Vector3(x, myTransform.localPosition.y, -7f);
     }

@@ -8,11 +8,10 @@ public class TowerButtonsAutoResize : MonoBehaviour {
     {
         myTransform = this.transform;
 
-        // This runs once in Start, so x does not follow later camera changes. height here is the
-        // visible width.
-        float width = 2f * Camera.main.orthographicSize;            // Camera SIZE
-        float height = width * Camera.main.aspect;                  // Camera SIZE
-        float x = height / 30 * -13.5f;
+        // This runs once in Start, so x does not follow later camera changes.
+        float height = 2f * Camera.main.orthographicSize;           // Camera SIZE
+        float width = height * Camera.main.aspect;                  // Camera SIZE
+        float x = width / 30 * -13.5f;
 
         myTransform.localPosition = new Vector3(x, myTransform.localPosition.y, 0);
 	}

@@ -165,10 +165,10 @@ public class Weapon : MonoBehaviour,IUnitBase
             particleSmoke.startLifetime = Smoke_startLifetime * emissionSizeCoeff;
             particleSmoke.maxParticles = (int)(Smoke_maxParticles * emissionSizeCoeff);
             // The emission rate curve is a struct copy; it must be assigned back to take effect.
-            var emission1 = particleSmoke.emission;
-            ParticleSystem.MinMaxCurve emRate = emission1.rate;
+            var emission = particleSmoke.emission;
+            ParticleSystem.MinMaxCurve emRate = emission.rate;
             emRate.constantMax = Smoke_emissionRate * emissionSizeCoeff;
-            emission1.rate = emRate;
+            emission.rate = emRate;
 
             if(!particleSmoke.isPlaying)
 			    particleSmoke.Play();
@@ -183,10 +183,10 @@ public class Weapon : MonoBehaviour,IUnitBase
 
             particleFlame.startLifetime = Flame_startLifetime * emissionSizeCoeff;
             particleFlame.maxParticles = (int)(Flame_maxParticles * emissionSizeCoeff);
-            var emission1 = particleFlame.emission;
-            ParticleSystem.MinMaxCurve emRate = emission1.rate;
+            var emission = particleFlame.emission;
+            ParticleSystem.MinMaxCurve emRate = emission.rate;
             emRate.constantMax = Flame_emissionRate * emissionSizeCoeff;
-            emission1.rate = emRate;
+            emission.rate = emRate;
             if (!particleFlame.isPlaying)
        			particleFlame.Play();
         }
