@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 11: the HUD and menu widgets in the player's scenes ("Level 01", MenuScene, HorizontalScrollSnap).
+// The HUD and menu widgets in the player's scenes ("Level 01", MenuScene, HorizontalScrollSnap).
 public class WidgetTests : MenuTestBase
 {
     static GameObject Find(string name) => Host.SceneObjects().Find(g => g != null && g.name == name);
@@ -26,7 +26,7 @@ public class WidgetTests : MenuTestBase
         Host.Frame();
     }
 
-    // Job 1 and the 3 s hold: real time counts (the game is paused), a shorter hold leaves the enemies
+    // The clear-path button and its 3 s hold: real time counts (the game is paused), a shorter hold leaves the enemies
     [Fact]
     public void ClearPathButtonEmptiesThePathsAfterAThreeSecondHold()
     {
@@ -41,7 +41,7 @@ public class WidgetTests : MenuTestBase
         Assert.Empty(Managers.engineLevel.TargetListGround);
     }
 
-    // Job 2: the panels move on Hide/Show, the rows place themselves from the camera (size 5, 16:9),
+    // The panels move on Hide/Show, the rows place themselves from the camera (size 5, 16:9),
     // the FPS label shows a number, a world point maps onto the canvas, the shop's hide resumes time
     [Fact]
     public void HudPanelsMovePlaceThemselvesAndReport()
