@@ -68,20 +68,10 @@ public class MoveCamera : MonoBehaviour
                 Vector3 difference = screenpos - mousePos;
                 
                 // Вычисляем величину смещения
-                float distance = Vector3.Distance(screenpos, mousePos);
-                float dx = 0; float dy = 0;
-                // Moves only when the mouse has moved since the last step.
-                if (distance != 0)
-                {
-                    // The camera moves with the drag: a difference of (30,40) moves it (0.3,0.4).
-                    // The camera z is reset to 0.
-                    dx = difference.x * Velosity;
-                    dy = difference.y * Velosity;
-                }
-                else
-                {
-                    dx = dy = 0;
-                }
+                // The camera moves with the drag: a difference of (30,40) moves it (0.3,0.4).
+                // The camera z is reset to 0.
+                float dx = difference.x * Velosity;
+                float dy = difference.y * Velosity;
 
                 // Перемещаем камеру
                 myTransform.position = new Vector3(transform.position.x + dx, transform.position.y + dy, 0);
